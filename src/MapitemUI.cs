@@ -1,0 +1,417 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Attached to each clickable scene object; the GameObject's own name selects which action buttons
+/// appear, so renaming an object in the scene changes or removes its buttons.
+/// </summary>
+public class MapitemUI : MonoBehaviour
+{
+    /// <summary>
+    /// Button prefab cloned per action; it must carry a Button component and a Text in its
+    /// children, or the setup lines below throw.
+    /// </summary>
+    public GameObject iteminmap;
+    private string thisitemname;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // The name is read once here, so a rename after Start is not seen by ontouch.
+        findthisinlist();
+    }
+   /// <summary>
+   /// Rebuilds the action panel for this object: records it as the player's current target, prints
+   /// a look message, clears old buttons, then adds the buttons for this name.
+   /// </summary>
+   public void ontouch()
+    {
+        // Set before any button exists, so handlers that read Player's current object see this
+        // one.
+        Player.Instance.Objectget = gameObject;
+        clickmanager.Instance.talkfunction("你盯着" + thisitemname + "看。");
+        // The panel is looked up by name on every use; if no object named this is active, Find
+        // returns null and this line throws.
+        foreach (Transform childobj in GameObject.Find("场景物体操作模块").transform)
+        {
+            // Destroy is deferred to the end of the frame, so the old buttons still count as
+            // children while the new ones are added; the layout is only correct from the next
+            // frame.
+            Destroy(childobj.gameObject);
+        }
+        // Names not matched by any branch get an empty panel apart from the look message.
+        if (thisitemname=="黄泥洞")
+        {
+            // This local hides the component's own gameObject property inside the branch; handlers
+            // that must act on the scene object use this.gameObject explicitly.
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            // Every button is placed at the panel's origin; any spreading out has to come from a
+            // layout component on the panel.
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "钻入";
+            // The lambda captures only a literal, so each button keeps working after the panel is
+            // rebuilt until Destroy removes it.
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                // The string passed must match a branch in Mapmanager.tomap, or no map is loaded.
+                Mapmanager.Instance.tomap("黄泥洞");
+            });
+            GameObject gameObject2 = Instantiate(iteminmap);
+            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject2.GetComponentInChildren<Text>().text = "查看";
+            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                // Only five names have text in showdescrible; a name without a branch there prints
+                // nothing.
+                Mapmanager.Instance.showdescrible("黄泥洞");
+            });
+        }
+        else if (thisitemname == "噬金鼠洞")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "钻入";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.tomap("噬金鼠洞");
+            });
+            GameObject gameObject2 = Instantiate(iteminmap);
+            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject2.GetComponentInChildren<Text>().text = "查看";
+            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.showdescrible("噬金鼠洞");
+            });
+        }
+        else if (thisitemname == "青色藤蔓")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "抓住";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.tomap("青色藤蔓");
+            });
+            GameObject gameObject2 = Instantiate(iteminmap);
+            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject2.GetComponentInChildren<Text>().text = "查看";
+            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.showdescrible("青色藤蔓");
+            });
+        }
+        else if (thisitemname == "水旋涡")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "跳入";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.tomap("水旋涡");
+            });
+            GameObject gameObject2 = Instantiate(iteminmap);
+            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject2.GetComponentInChildren<Text>().text = "查看";
+            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.showdescrible("水旋涡");
+            });
+        }
+        else if (thisitemname == "泥窝")
+        {
+            // Only an enter button here, since showdescrible has no text for this name.
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "跳进";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.tomap("泥窝");
+            });
+        }
+        else if (thisitemname == "骸骨堆")
+        {
+            // Only an enter button here, since showdescrible has no text for this name.
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "冲进";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.tomap("骸骨堆");
+            });
+        }
+        else if (thisitemname == "牛宅内门")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "闯入";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.tomap("牛宅内门");
+            });
+            GameObject gameObject2 = Instantiate(iteminmap);
+            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject2.GetComponentInChildren<Text>().text = "查看";
+            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Mapmanager.Instance.showdescrible("牛宅内门");
+            });
+        }
+        else if (thisitemname == "草蒲团")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "升阶";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.shengji();
+            });
+        }
+        else if (thisitemname=="露天矿坑")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "采矿";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.digore();
+            });
+
+        }
+        else if (thisitemname=="菜地")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "种植";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Controlpanel.Instance.showandhidelingtian();
+            });
+
+        }
+        else if (thisitemname == "老旧的丹炉")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打开";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Controlpanel.Instance.showandhidedanglu();
+            });
+
+        }
+        else if (thisitemname == "破旧的熔炉")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打开";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Controlpanel.Instance.showandhideronglu();
+            });
+
+        }
+        else if (thisitemname == "箱子")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "搜寻";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                // Needs a GetfromChest component on this same scene object, otherwise GetComponent
+                // returns null and the click throws.
+                GetComponent<GetfromChest>().getitem();
+            });
+
+        }
+        else if (thisitemname == "破箱子")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打开";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Controlpanel.Instance.showandhidechest();
+            });
+
+        }
+        else if (thisitemname == "探险台")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "探险";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.adeventrue();
+            });
+
+        }
+        else if (thisitemname == "柜台")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打工";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.work();
+            });
+
+        }
+        else if (thisitemname=="野外灵地")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "采药";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.collectherb();
+            });
+        }
+        else if (thisitemname == "兽群")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打猎";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.hunt();
+            });
+        }
+        else if (thisitemname == "钓鱼台")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "钓鱼";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.fish();
+            });
+        }
+        else if (thisitemname == "合成台")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打开";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Controlpanel.Instance.showandhidehecheng();
+            });
+        }
+        else if (thisitemname == "传送法阵")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "传送";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Player.Instance.moveposition();
+            });
+        }
+        else if (thisitemname == "钱袋")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打开";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                // Needs a GetfromChest component on this same scene object, otherwise GetComponent
+                // returns null and the click throws.
+                GetComponent<GetfromChest>().getmoney();
+            });
+        }
+        else if (thisitemname == "长藤")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "滑动";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Dataformap.Instance.movetootherplace();
+            });
+        }
+        else if (thisitemname == "妖树灵像")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "打破";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                // Passes the scene object, not the button, so the handler gets the clicked object.
+                Dataformap.Instance.setshuyaoboss(this.gameObject);
+            });
+        }
+        else if (thisitemname == "鼠洞")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "钻";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Dataforshijingshu.Instance.movetootherplace();
+            });
+        }
+        else if (thisitemname == "血水神柱")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "击碎";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                // Passes the scene object, not the button, so the handler gets the clicked object.
+                Dataforxueshui.Instance.destroyzhuzi(this.gameObject);
+            });
+        }
+        else if (thisitemname == "稻草堆")
+        {
+            GameObject gameObject = Instantiate(iteminmap);
+            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            gameObject.transform.localPosition = new Vector3(0, 0, 0);
+            gameObject.GetComponentInChildren<Text>().text = "休息";
+            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            {
+                Operation.Instance.recover();
+            });
+        }
+    }
+
+    /// <summary>
+    /// The object's name is used as the lookup key for every branch in ontouch.
+    /// </summary>
+    public void findthisinlist()
+    {
+        // Must match the branch strings exactly; a name Unity gives a clone, with "(Clone)" added,
+        // matches none of them.
+        thisitemname = gameObject.name;
+    }
+}

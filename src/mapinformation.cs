@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class mapinformation : MonoBehaviour
+{
+    public Transform playertransform;
+
+    private void judgementforoperatebutton()
+    {
+    }
+}
