@@ -36,9 +36,9 @@ public class AIButton : MonoBehaviour
 	/// </summary>
 	public void startattack()
 	{
-		// A real fight starts only from the putong state; the state then becomes zhangdou so a
+		// A real fight starts only from the idle state; the state then becomes zhangdou so a
 		// second press falls to the busy message.
-		if(Player.Instance.state == Player.zhuantaiputong.putong)
+		if(Player.Instance.state == Player.zhuantaiputong.idle)
 		{
 			Player.Instance.state = Player.zhuantaiputong.zhangdou;
 			Player.Instance.attacking = true;
@@ -62,9 +62,9 @@ public class AIButton : MonoBehaviour
 	/// </summary>
 	public void starttryattack()
 	{
-		// A duel checks the same putong state but never changes it, so it is marked only by the
+		// A duel checks the same idle state but never changes it, so it is marked only by the
 		// iscompeting flags on both sides.
-		if(Player.Instance.state == Player.zhuantaiputong.putong)
+		if(Player.Instance.state == Player.zhuantaiputong.idle)
 		{
 			Player.Instance.attacking = true;
 			characterget.attacking = true;

@@ -337,7 +337,7 @@ public class CharacterPanel : Inventory
         string translatejingjie = string.Empty;
         switch (jingjie)
         {
-            case Player.Jingjie.Fangreng:
+            case Player.Jingjie.Fanren:
                 translatejingjie = "凡人";
                 break;
             case Player.Jingjie.Lianti:

@@ -1153,7 +1153,7 @@ public class CharacterUI : MonoBehaviour
     /// dodges when their value exceeds jingzhun times that. Example: jingzhun 10 needs more than 80
     /// to 130.
     /// </summary>
-    private bool judgementshanbi(int jingzhun, int shanbiget)
+    public bool judgementshanbi(int jingzhun, int shanbiget)
     {
         int randomint = UnityEngine.Random.Range(80, 140);
 
@@ -1173,7 +1173,7 @@ public class CharacterUI : MonoBehaviour
     /// Crit when a 1 to 100 roll is below the value. The chance is therefore (baoji - 1)%. A value
     /// of 1 or less never crits, and 101 or more always does.
     /// </summary>
-    private bool judgementbaoji(int baoji)
+    public bool judgementbaoji(int baoji)
     {
         int randomnumber = UnityEngine.Random.Range(1, 101);
 
@@ -1189,7 +1189,7 @@ public class CharacterUI : MonoBehaviour
     /// Block ratio is gedang / (gedang + 3 x jingzhun) plus 0.01 to 0.10. Example: gedang 30 and
     /// jingzhun 10 give 0.5, so 0.51 to 0.60. The result can exceed 1, which makes damage negative.
     /// </summary>
-    private float gedangxiaolv(int jingzhun, int gedang)
+    public float gedangxiaolv(int jingzhun, int gedang)
     {
         float tempint = ((gedang * 1.0f) / (1.0f * (gedang + 3 * jingzhun)));
 
@@ -1205,7 +1205,7 @@ public class CharacterUI : MonoBehaviour
     /// <summary>
     /// Multiplies by 0.85 to 1.14 (Range excludes 115). Example: 100 gives 85 to 114.
     /// </summary>
-    private int shanghaishiheng(int qili)
+    public int shanghaishiheng(int qili)
     {
         int randomint = UnityEngine.Random.Range(85, 115);
 

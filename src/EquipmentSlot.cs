@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EquipmentSlot : Slot
 {
-    public EquipmentType equipmentType;
+    public Equipment.EquipmentType equipmentType;
     /// <summary>
     /// Accepts an item only when it is equipment and its equipment type equals this slot's type.
     /// Every other item type is rejected.
@@ -11,7 +11,7 @@ public class EquipmentSlot : Slot
     {
         if (item.Type == Item.ItemType.Equipment)
         {
-            if (item.EquipmentType == equipmentType)
+            if (((Equipment)item).EquipType == equipmentType)
             {
                 return true;
             }

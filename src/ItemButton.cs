@@ -257,9 +257,9 @@ public class ItemButton : MonoBehaviour
     public void rulufuntion()
     {
 
-        // Only recipe materials may enter the forge; other items are ignored silently, unlike the
+        // Only herbs may enter the pill furnace; other items are ignored silently, unlike the
         // crafting and furnace actions, which tell the player.
-        if (getitem.Item != null && getitem.Item is Material && ((Material)getitem.Item).Typeofmaterial == Material.MaterialType.recipes)
+        if (getitem.Item != null && getitem.Item is Material && ((Material)getitem.Item).Typeofmaterial == Material.MaterialType.herb)
         {
             Slot slot = Forge.Instance.FindSameIdSlotinforge(getitem.Item);
             if (slot != null)

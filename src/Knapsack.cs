@@ -98,6 +98,59 @@ public class Knapsack : Inventory
     }
 
 
+    //人物数据
+    public void Saveplayerdata()
+    {
+        Player p = Player.Instance;
+        writedata("/PlayerData.Json", JsonConvert.SerializeObject(new
+        {
+            p.Playername, p.xingbie, p.dengji, p.age, p.nian,
+            p.basicQili, p.basicLingdong, p.basicDongcha, p.basicKuangbao, p.basicHuti, p.basicGedang,
+            p.basicfuyun, p.basiccaiyuan, p.basicwudao, p.basicmingwu,
+            p.maxhp, p.currenthp, p.maxneiyuan, p.currentneiyuan, p.basictili, p.currentili,
+            p.lingyuan, p.shizhanglilian, p.CoinAmount, p.myjingjie, p.state, p.currenttime,
+            x = p.currentpositon.x, y = p.currentpositon.y, z = p.currentpositon.z
+        }));
+    }
+    public void Loadplayerdata()
+    {
+        string json = readdata("/PlayerData.Json");
+        if (json == string.Empty)
+        {
+            return;
+        }
+        JsonConvert.PopulateObject(json, Player.Instance);
+        Newtonsoft.Json.Linq.JObject position = Newtonsoft.Json.Linq.JObject.Parse(json);
+        Player.Instance.currentpositon = new Vector3((float)position["x"], (float)position["y"], (float)position["z"]);
+    }
+    //任务数据
+    public void Newsavemission()
+    {
+        writedata("/MissionData.Json", JsonConvert.SerializeObject(MissionData.Instance.missiondic));
+    }
+    public void Newreadmission()
+    {
+        string json = readdata("/MissionData.Json");
+        if (json == string.Empty)
+        {
+            return;
+        }
+        foreach (var mission in JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, int>>(json))
+        {
+            MissionData.Instance.missiondic[mission.Key] = mission.Value;
+        }
+    }
+    private void writedata(string file, string json)
+    {
+        File.WriteAllText(Application.persistentDataPath + file, json);
+    }
+    private string readdata(string file)
+    {
+        WWW bundle = new WWW("file:///" + Application.persistentDataPath + file);
+        while (!bundle.isDone) ;
+        return bundle.text;
+    }
+
     //背包
     public void SaveInventory()
     {

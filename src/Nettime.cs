@@ -10,6 +10,8 @@ using UnityEngine.Networking;
 public class Nettime : MonoBehaviour
 {
     public static Nettime _instance;
+    //时间服务的地址
+    public string timeurl = "http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1";
     string time;
     public static Nettime Instance
     {
@@ -28,7 +30,7 @@ public class Nettime : MonoBehaviour
 	// Use this for initialization
 	IEnumerator Start ()
     {
-        WWW webTime = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        WWW webTime = new WWW(timeurl);
         yield return webTime;
         if(webTime.text!=null)
         {
@@ -47,7 +49,7 @@ public class Nettime : MonoBehaviour
     }
     IEnumerator readtime()
     {
-        WWW webTime = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        WWW webTime = new WWW(timeurl);
         yield return webTime;
         if (webTime.text != null)
         {
@@ -63,7 +65,7 @@ public class Nettime : MonoBehaviour
     }
     IEnumerator savetime()
     {
-        WWW webTime = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
+        WWW webTime = new WWW(timeurl);
         yield return webTime;
         if (webTime.text != null)
         {

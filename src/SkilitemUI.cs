@@ -182,23 +182,23 @@ public class SkilitemUI : MonoBehaviour
         switch (Quality)
         {
 
-            case Item.ItemQuality.Damaged:
+            case global::Item.ItemQuality.Damaged:
                 textColor = "#4F4F4F";
               
                 break;
-            case Item.ItemQuality.Common:
+            case global::Item.ItemQuality.Common:
                 textColor = "#DCDCDC";
                 break;
-            case Item.ItemQuality.Rare:
+            case global::Item.ItemQuality.Rare:
                 textColor = "#00FFFF";
                 break;
-            case Item.ItemQuality.Epic:
+            case global::Item.ItemQuality.Epic:
                 textColor = "#8B008B";
                 break;
-            case Item.ItemQuality.Legendary:
+            case global::Item.ItemQuality.Legendary:
                 textColor = "#FF0000";
                 break;
-            case Item.ItemQuality.Artifact:
+            case global::Item.ItemQuality.Artifact:
                 textColor = "#FF4500";
                 break;
             default:

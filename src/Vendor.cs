@@ -37,6 +37,17 @@ public class Vendor : Inventory
         clearshop();
         itemtoshop(itemarry, materialarry);
     }
+    //清空商店，立刻移除，好让随后的进货找到空位
+    private void clearshop()
+    {
+        foreach (Slot slot in slotList)
+        {
+            if (slot.transform.childCount > 0)
+            {
+                DestroyImmediate(slot.transform.GetChild(0).gameObject);
+            }
+        }
+    }
     //储存Player脚本
     private Player player;
 

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of every panel that holds item slots: the bag, the character panel, the chest, the
+/// furnaces, the refinery, the shop, the spirit field, the roots and the skills. slotList holds the
+/// panel's slots in hierarchy order, which the save files index.
+/// </summary>
+public class Inventory : MonoBehaviour
+{
+    public Slot[] slotList;
+
+    public virtual void Start()
+    {
+        slotList = GetComponentsInChildren<Slot>();
+    }
+
+    public bool StoreItem(int id)
+    {
+        Item item = InventoryManager.Instance.GetItemById(id);
+        return StoreItem(item);
+    }
+
+    /// <summary>
+    /// One unit into a stack of the same item that is not full, else into an empty slot; an item
+    /// of capacity 1 always takes an empty slot.
+    /// </summary>
+    public bool StoreItem(Item item)
+    {
+        if (item == null)
+        {
+            Debug.LogWarning("要存储的物品的id不存在");
+            return false;
+        }
+        Slot slot = null;
+        if (item.Capacity != 1)
+        {
+            slot = FindSameIdSlot(item);
+        }
+        if (slot == null)
+        {
+            slot = FindEmptySlot();
+        }
+        if (slot == null)
+        {
+            Debug.LogWarning("没有空的物品槽");
+            return false;
+        }
+        slot.StoreItem(item);
+        return true;
+    }
+
+    public Slot FindEmptySlot()
+    {
+        foreach (Slot slot in slotList)
+        {
+            if (slot.transform.childCount == 0)
+            {
+                return slot;
+            }
+        }
+        return null;
+    }
+
+    public Slot FindSameIdSlot(Item item)
+    {
+        foreach (Slot slot in slotList)
+        {
+            if (slot.transform.childCount >= 1 && slot.GetItemId() == item.ID && !slot.IsFilled())
+            {
+                return slot;
+            }
+        }
+        return null;
+    }
+}
