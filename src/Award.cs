@@ -124,13 +124,10 @@ public class Award : MonoBehaviour
 		else
 			Knapsack.Instance.StoreItem(a);
 	}
-	/// <summary>
-	/// The id is stored as a material, but its name is looked up as a seed.
-	/// </summary>
 	public void getmaterialseed(int[] materialarray)
 	{
 		int number = UnityEngine.Random.Range(0,materialarray.Length);
-		Knapsack.Instance.StoreMaterial(materialarray[number]);
+		Knapsack.Instance.StoreSeed(materialarray[number]);
 		clickmanager.Instance.talkfunction(string.Format("你获得了{0}。",InventoryManager.Instance.GetSeedById(materialarray[number]).Name),"yellow");
 	}
 	//辅助材料奖励，几乎一样的概率
@@ -191,11 +188,10 @@ public class Award : MonoBehaviour
 			//0.25 kuanggong 0.25 dahuangye 0.25 qinghexi 0.25 shilihuangshan
 			if(newmap==1)
 			{
-				// This branch reads and sets the isfindyunwai flag.
-				if (MissionData.Instance.missiondic["isfindyunwai"] == 0)
+				if (MissionData.Instance.missiondic["isfindfeiqi"] == 0)
 				{
 					clickmanager.Instance.talkfunction("你发现了废弃矿场！", "yellow");
-					MissionData.Instance.missiondic["isfindyunwai"]=1;
+					MissionData.Instance.missiondic["isfindfeiqi"]=1;
 				}
 				else
 					clickmanager.Instance.talkfunction("你到达了废弃矿场，可惜你早就发现了这里。", "yellow");

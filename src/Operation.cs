@@ -515,7 +515,7 @@ public class Operation : MonoBehaviour {
 		// is added every round.
 		int n=UnityEngine.Random.Range(1,20);
 		if (n > 18) {
-			Award.Instance.awardmaterialbyarry(new int[]{ 8, 10, 11, 13, 14, 17,22,24, 26, 27, 30,31,33 });
+			Award.Instance.getmaterial(new int[]{ 8, 10, 11, 13, 14, 17,22,24, 26, 27, 30,31,33 });
 		} else {
 			clickmanager.Instance.talkfunction("弓箭“嗖——”的一声，结果射了个空。", "yellow");
 		}

@@ -355,7 +355,11 @@ public class clickmanager : MonoBehaviour {
         Debug.Log("screenposition" + firstposition);
         Ray ray = Camera.main.ScreenPointToRay(firstposition);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit)) {
+        // The player stands in front of the tile it is on; the ray goes through it to the tile.
+        player.GetComponent<Collider>().enabled = false;
+        bool found = Physics.Raycast(ray, out hit);
+        player.GetComponent<Collider>().enabled = true;
+        if (found) {
             Player.Instance.Objectget = null;
             if (beforegetanyting != null) {
                 setchild2(beforegetanyting);

@@ -24,6 +24,7 @@ namespace UnityEngine
         static int frame;
 
         public static GameObject Prefab(string name) => new GameObject(name) { template = true };
+        public static IEnumerable<GameObject> Objects => objects.Where(g => g.InScene).ToArray();
 
         public static void Load()
         {
