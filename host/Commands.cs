@@ -115,7 +115,7 @@ namespace Host
 
         static GameObject Named(string name) => Loop.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
-        public static string Plain(string text) => text == null ? null : Regex.Replace(text, "<[^>]*>", "");
+        public static string Plain(string text) => text == null ? null : Regex.Replace(text, "</?(color|size|b|i)(=[^>]*)?>", "");
 
         void Step(int frames)
         {
