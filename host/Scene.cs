@@ -24,12 +24,6 @@ namespace Host
             Player p = player.AddComponent<Player>();
             player.transform.position = p.currentpositon = new Vector3(1, 4, -0.2f);
 
-            GameObject camera = Make("Main Camera", null);
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            camera.transform.position = new Vector3(1, 2, -10);
-            camera.AddComponent<CameraFollow>().objectToFollow = player;
-
             ui = Make("Canvas", null).transform;
             Text log = Words("日志", ui, "");
             Scrollbar scrollbar = Make("滚动条", ui).AddComponent<Scrollbar>();
@@ -131,6 +125,13 @@ namespace Host
             mover.maincotroller = scrollbar.gameObject;
             mover.mapthingbg = old;
             Make("符", ui).AddComponent<rotaton>();
+
+            // Made last, so it follows the player after clickmanager has read this frame's click.
+            GameObject camera = Make("Main Camera", null);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.transform.position = new Vector3(1, 2, -10);
+            camera.AddComponent<CameraFollow>().objectToFollow = player;
 
             tanchuruScripts slide = game.AddComponent<tanchuruScripts>();
             slide.jinengkaung = Frame("技能框", -538, 2);
