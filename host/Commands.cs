@@ -1,5 +1,5 @@
 // The player's hands and eyes: typed clicks, typing, waiting and looking, and after each the new
-// lines of the game log and the new tips.
+// lines of the game log (and of the old log csbutton writes through move) and the new tips.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,7 +16,7 @@ namespace Host
     {
         readonly StringBuilder output = new StringBuilder();
         readonly HashSet<Tip> tips = new HashSet<Tip>();
-        string log = "";
+        readonly Dictionary<Text, string> logs = new Dictionary<Text, string>();
 
         // A new scene in this process: built, loaded, and its first frame run.
         public static Commands Start(string data, string timeurl)
@@ -128,12 +128,14 @@ namespace Host
 
         void Collect()
         {
-            string now = clickmanager.Instance.Whathappenshow.text;
-            string added = now.StartsWith(log, StringComparison.Ordinal) ? now.Substring(log.Length) : now;
-            log = now;
-            foreach (string line in added.Split('\n'))
+            foreach (Text log in new[] { clickmanager.Instance.Whathappenshow, move.Instance.textshow })
             {
-                if (line.Trim() != "") output.AppendLine(Plain(line));
+                string seen = logs.TryGetValue(log, out seen) ? seen : "", now = log.text;
+                logs[log] = now;
+                foreach (string line in (now.StartsWith(seen, StringComparison.Ordinal) ? now.Substring(seen.Length) : now).Split('\n'))
+                {
+                    if (line.Trim() != "") output.AppendLine(Plain(line));
+                }
             }
             foreach (Transform t in InventoryManager.Instance.tipposition.transform)
             {

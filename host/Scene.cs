@@ -108,8 +108,8 @@ namespace Host
             MakeButton(creation.transform, "随机", create.randomall);
             MakeButton(creation.transform, "创建", game.GetComponent<Controlpanel>().chuangjian);
 
-            MakeButton(ui, "储存", inventory.Savegame);
-            MakeButton(ui, "读取", inventory.Loadgame);
+            MakeButton(ui, "存档", inventory.Savegame);
+            MakeButton(ui, "读档", inventory.Loadgame);
             MakeButton(actions.transform, "停止", work.stopidle);
             MakeButton(ui, "音乐", music.changeonandoff);
             MakeButton(ui, "属性提示", () => BookScripts.Instance.settip());
@@ -121,7 +121,7 @@ namespace Host
             Make("playerinstance", old.transform);
             move mover = Make("move", null).AddComponent<move>();
             mover.target = player.transform;
-            mover.textshow = log;
+            mover.textshow = Words("旧日志", ui, "");
             mover.maincotroller = scrollbar.gameObject;
             mover.mapthingbg = old;
             Make("符", ui).AddComponent<rotaton>();
@@ -466,12 +466,12 @@ namespace Host
             People("鼠王窝", "噬金鼠王", "大风起兮的雕像");
             rats.AddComponent<Dataforshijingshu>().maplist = new[] { tiles["噬金鼠洞口"], tiles["鼠道"], tiles["鼠王窝"] };
 
-            GameObject vine = Dungeon("青色藤蔓", "青色藤蔓尖端 -18 -9", "藤蔓中段 -18 -10", "藤蔓枝丫 -19 -10", "妖树树冠 -21 -13");
+            GameObject vine = Dungeon("青色藤蔓", "青色藤蔓尖端 -18 -9", "藤蔓中段 -18 -10", "藤蔓枝丫 -19 -10", "妖树树冠 -21 -13", "妖树树顶 -21 -14");
             Things("藤蔓枝丫", "长藤");
             Things("妖树树冠", "妖树灵像", "妖树灵像");
             Dataformap tree = vine.AddComponent<Dataformap>();
             GameObject crown = tiles["妖树树冠"];
-            tree.maplist = new[] { crown, crown, crown, crown, crown };
+            tree.maplist = new[] { crown, crown, crown, crown, tiles["妖树树顶"] };
             tree.shuyaoboss = Character(Loop.Prefab("枯藤老妖"));
 
             GameObject water = Dungeon("水旋涡", "水旋中心 -18 -9", "血水祭坛 -18 -10");

@@ -61,11 +61,15 @@ public class Inventory : MonoBehaviour
         return null;
     }
 
+    /// <summary>
+    /// The catalogues number their entries separately (item 45 is a ring, material 45 a herb), so
+    /// the same item means the same id and the same type.
+    /// </summary>
     public Slot FindSameIdSlot(Item item)
     {
         foreach (Slot slot in slotList)
         {
-            if (slot.transform.childCount >= 1 && slot.GetItemId() == item.ID && !slot.IsFilled())
+            if (slot.transform.childCount >= 1 && slot.GetItemId() == item.ID && slot.GetItemType() == item.Type && !slot.IsFilled())
             {
                 return slot;
             }

@@ -278,14 +278,15 @@ public class Player : MonoBehaviour
 
     /// <summary>
     /// 传送法阵: to the 虚空界 tile where 虚空灵魂 stands, and from there back to where the player
-    /// came from.
+    /// came from (after a load, which does not keep that place, to 村口).
     /// </summary>
     public void moveposition()
     {
         clickmanager.Instance.talkfunction("法阵光芒大作，你眼前一花——", "blue");
         if (clickmanager.Instance.Themainmap.text == "虚空界")
         {
-            clickmanager.Instance.movetoaplace(fromplace);
+            //读档之后不知从何处来，就回到村口的传送法阵
+            clickmanager.Instance.movetoaplace(fromplace != null ? fromplace : GameObject.Find("村口"));
         }
         else
         {

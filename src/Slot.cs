@@ -30,8 +30,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
         }
     }
    /// <summary>
-   /// The bag tooltip anchor is cached once here. Every panel branch below clears old tooltips from
-   /// this anchor, even though the new tooltip may be parented to a different anchor.
+   /// The bag tooltip anchor is cached once here; each other panel branch clears the old tooltip
+   /// from the anchor it puts its own under.
    /// </summary>
    private void Start() {
         tooltippposition = GameObject.Find("tooltippositionbag");
@@ -148,8 +148,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
             // tooltip.
             if (this.transform.childCount > 0) {
                 //点击生成提示框
-                if (tooltippposition.transform.childCount > 0) {
-                    Destroy(tooltippposition.transform.GetChild(0).gameObject);
+                if (GameObject.Find("tooltippositiondeal").transform.childCount > 0) {
+                    Destroy(GameObject.Find("tooltippositiondeal").transform.GetChild(0).gameObject);
                 }
                 Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
                 tooltipobj = Instantiate(tooltipprefab);
@@ -175,8 +175,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
         else if (GameObject.Find("LdanPanel").GetComponent<CanvasGroup>().alpha == 1) {
             if (this.transform.childCount > 0) {
                 //点击生成提示框
-                if (tooltippposition.transform.childCount > 0) {
-                    Destroy(tooltippposition.transform.GetChild(0).gameObject);
+                if (GameObject.Find("tooltippositionldan").transform.childCount > 0) {
+                    Destroy(GameObject.Find("tooltippositionldan").transform.GetChild(0).gameObject);
                 }
                 Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
                 tooltipobj = Instantiate(tooltipprefab);
@@ -212,8 +212,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
         else if (GameObject.Find( "DzaoPanel" ).GetComponent<CanvasGroup>().alpha == 1) {
             if (this.transform.childCount > 0) {
                 //点击生成提示框
-                if (tooltippposition.transform.childCount > 0) {
-                    Destroy(tooltippposition.transform.GetChild(0).gameObject);
+                if (GameObject.Find("tooltippositiondzao").transform.childCount > 0) {
+                    Destroy(GameObject.Find("tooltippositiondzao").transform.GetChild(0).gameObject);
                 }
                 Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
                 tooltipobj = Instantiate(tooltipprefab);
@@ -248,8 +248,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
         else if (GameObject.Find( "ChestPanel" ).GetComponent<CanvasGroup>().alpha == 1) {
             if (this.transform.childCount > 0) {
                 //点击生成提示框
-                if (tooltippposition.transform.childCount > 0) {
-                    Destroy(tooltippposition.transform.GetChild(0).gameObject);
+                if (GameObject.Find("tooltippositionchuwu").transform.childCount > 0) {
+                    Destroy(GameObject.Find("tooltippositionchuwu").transform.GetChild(0).gameObject);
                 }
                 Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
                 tooltipobj = Instantiate(tooltipprefab);
@@ -284,8 +284,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
         else if (GameObject.Find( "Hechengpanel" ).GetComponent<CanvasGroup>().alpha == 1) {
             if (this.transform.childCount > 0) {
                 //点击生成提示框
-                if (tooltippposition.transform.childCount > 0) {
-                    Destroy(tooltippposition.transform.GetChild(0).gameObject);
+                if (GameObject.Find("tooltippositionhecheng").transform.childCount > 0) {
+                    Destroy(GameObject.Find("tooltippositionhecheng").transform.GetChild(0).gameObject);
                 }
                 Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
                 tooltipobj = Instantiate(tooltipprefab);
@@ -320,8 +320,8 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
         else if (GameObject.Find( "PlantPanel" ).GetComponent<CanvasGroup>().alpha == 1) {
             if (this.transform.childCount > 0) {
                 //点击生成提示框
-                if (tooltippposition.transform.childCount > 0) {
-                    Destroy(tooltippposition.transform.GetChild(0).gameObject);
+                if (GameObject.Find("tooltippositionltian").transform.childCount > 0) {
+                    Destroy(GameObject.Find("tooltippositionltian").transform.GetChild(0).gameObject);
                 }
                 Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
                 tooltipobj = Instantiate(tooltipprefab);
