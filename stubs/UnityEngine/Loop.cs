@@ -131,13 +131,24 @@ namespace UnityEngine
             }
         }
 
+        // Each started, enabled behaviour's own method of that name, as a delegate found once.
         static void Send(string message)
         {
             foreach (var g in objects.ToArray())
             {
-                if (!g.InScene || !g.activeInHierarchy) continue;
-                foreach (var c in g.comps.ToArray())
-                    if (c.started && !c.dead && ((Behaviour)c).enabled && g.activeInHierarchy) Invoke(c, message);
+                if (g.dead || !g.activeInHierarchy || !g.InScene) continue;
+                for (int i = 0; i < g.comps.Count; i++)
+                {
+                    var c = g.comps[i];
+                    if (!c.started || c.dead || !((Behaviour)c).enabled || !g.activeInHierarchy) continue;
+                    if (!c.sends.TryGetValue(message, out Action act))
+                    {
+                        var m = Message(c.GetType(), message);
+                        c.sends[message] = act = m == null ? null : (Action)Delegate.CreateDelegate(typeof(Action), c, m);
+                    }
+                    if (act != null)
+                        try { act(); } catch (Exception e) { Report(e); }
+                }
             }
         }
 

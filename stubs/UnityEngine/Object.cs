@@ -96,6 +96,7 @@ namespace UnityEngine
     {
         internal GameObject go;
         internal bool awoken, started;
+        internal readonly Dictionary<string, Action> sends = new Dictionary<string, Action>();
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
