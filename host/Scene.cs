@@ -376,10 +376,9 @@ namespace Host
                     tiles[tile[0]] = Tile(region.transform, tile[0], int.Parse(tile[1]), int.Parse(tile[2]));
                 }
             }
-            managerformonster monsters = regions["泥巴沟"].GetComponent<managerformonster>();
-            monsters.maxmonsternumber = 2;
-            monsters.maphavemonster = new[] { tiles["茅草坡"], tiles["烂泥塘"] };
-            monsters.monsterlist = new[] { Character(Loop.Prefab("黄泥怪")), Character(Loop.Prefab("绿泥妖")) };
+            Monsters("泥巴沟", 2, new[] { "茅草坡", "烂泥塘" }, "黄泥怪", "绿泥妖");
+            Monsters("云外村", 1, new[] { "牛宅" }, "牛家杂丁");
+            Monsters("大荒野", 1, new[] { "妖树林" }, "林中小妖");
 
             Things("荒僻野地", "稻草堆");
             Things("破茅屋", "破箱子", "草蒲团");
@@ -418,6 +417,15 @@ namespace Host
             People("矿工棚", "无名尸骨");
             People("溪畔", "水猴子");
             People("虚空灵台", "虚空灵魂");
+        }
+
+        // A region's spawner: up to max monsters of these kinds on these tiles.
+        static void Monsters(string region, int max, string[] places, params string[] kinds)
+        {
+            managerformonster monsters = regions[region].GetComponent<managerformonster>();
+            monsters.maxmonsternumber = max;
+            monsters.maphavemonster = System.Array.ConvertAll(places, place => tiles[place]);
+            monsters.monsterlist = System.Array.ConvertAll(kinds, kind => Character(Loop.Prefab(kind)));
         }
 
         static GameObject Tile(Transform region, string name, float x, float y)

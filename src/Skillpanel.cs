@@ -157,14 +157,10 @@ public class Skillpanel : Inventory
         return null;
     }
 
-    /// <summary>
-    /// Checks only the common skill slots, by ID. A skill held in a miscellaneous slot still counts
-    /// as not learned.
-    /// </summary>
     public bool havenotlearnskill(int id)//判断技能册使用的时候（以此技能为key）是否已经存在在技能槽内
     {
         
-        foreach (Slot slot in Instance.commonskilllotlist)
+        foreach (Slot slot in Instance.slotList)
         {
             //做一个判定 判定该技能已经在技能槽里面.
             if (slot.transform.childCount > 0 && id == slot.transform.GetChild(0).GetComponent<SkilitemUI>().Item.ID)
