@@ -222,4 +222,31 @@ public class WorldTests : Play
         Assert.Matches("你得到了|这个箱子空空如也，啥也没有。", s);
         Assert.Contains("这里已经打开过了。", Do("click 搜寻"));
     }
+
+    [Fact]
+    public void TheMineFoundFromTheVillageIsShownAgainAfterALoad()
+    {
+        string s = "";
+        for (int i = 0; i < 100 && !s.Contains("你发现了废弃矿场！"); i++)
+        {
+            Award.Instance.awardnewmap("云外村");
+            s += Do("wait 0.02");
+        }
+        Do("click 存档");
+        Restart();
+        Do("click 读档");
+        Assert.Contains("废弃矿场", Do("show 大地图"));
+    }
+
+    [Fact]
+    public void GatheringYieldsSeedsAndHuntingMaterials()
+    {
+        bool Holds(Item.ItemType type) => Knapsack.Instance.slotList.Any(slot => slot.transform.childCount > 0 && slot.GetItemType() == type);
+        for (int i = 0; i < 5000 && !Holds(Item.ItemType.Seed); i++) Operation.Instance.getherb();
+        Assert.True(Holds(Item.ItemType.Seed));
+        int seen = clickmanager.Instance.Whathappenshow.text.Length;
+        for (int i = 0; i < 5000 && !Holds(Item.ItemType.Material); i++) Operation.Instance.gethunt();
+        Assert.True(Holds(Item.ItemType.Material));
+        Assert.Contains("你获得了", clickmanager.Instance.Whathappenshow.text.Substring(seen));
+    }
 }
