@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 public class ItemTests : Play
@@ -10,8 +9,6 @@ public class ItemTests : Play
         foreach (int id in ids) Knapsack.Instance.StoreItem(id);
         Do("click 背包");
     }
-
-    int Stat(string name) => int.Parse(Regex.Match(Do("show updatestate"), name + @":(\d+)").Groups[1].Value);
 
     [Fact]
     public void TooltipShowsTheItemAndTheButtonsOfItsType()

@@ -10,8 +10,6 @@ public class PanelTests : Play
         foreach (string tile in tiles) Do("click " + tile);
     }
 
-    int Stat(string name) => int.Parse(Regex.Match(Do("show updatestate"), name + @":(\d+)").Groups[1].Value);
-
     [Fact]
     public void ShopSellsItsGoodsAndBuysFromTheBag()
     {

@@ -31,6 +31,9 @@ public abstract class Play : IDisposable
     // A new cultivator: rolled, named and created.
     protected string NewGame(string name = "韩立") => Do("click 随机", "type 姓名 " + name, "click 创建");
 
+    // A figure of the character sheet.
+    protected int Stat(string name) => int.Parse(System.Text.RegularExpressions.Regex.Match(Do("show updatestate"), name + @":(\d+)").Groups[1].Value);
+
     // The same save folder, a new run.
     protected void Restart() => game = Commands.Start(data, timeurl);
 
