@@ -68,7 +68,8 @@ namespace Host
                     break;
             }
             Collect();
-            Step(1);
+            // clickmanager reads the region before the click: a second frame prints the click's region line.
+            Step(2);
             return Output();
         }
 

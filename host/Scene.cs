@@ -109,7 +109,7 @@ namespace Host
             MakeButton(creation.transform, "创建", game.GetComponent<Controlpanel>().chuangjian);
 
             MakeButton(ui, "存档", inventory.Savegame);
-            MakeButton(ui, "读档", inventory.Loadgame);
+            MakeButton(ui, "读档", inventory.Loadgame).GetComponent<Button>().onClick.AddListener(() => creation.SetActive(false));
             MakeButton(actions.transform, "停止", work.stopidle);
             MakeButton(ui, "音乐", music.changeonandoff);
             MakeButton(ui, "属性提示", () => BookScripts.Instance.settip());

@@ -122,6 +122,7 @@ public class Knapsack : Inventory
         JsonConvert.PopulateObject(json, Player.Instance);
         Newtonsoft.Json.Linq.JObject position = Newtonsoft.Json.Linq.JObject.Parse(json);
         Player.Instance.currentpositon = new Vector3((float)position["x"], (float)position["y"], (float)position["z"]);
+        launch.Instance.playershowname.text = Player.Instance.Playername;
     }
     //任务数据
     public void Newsavemission()

@@ -112,7 +112,8 @@ public class Player : MonoBehaviour
 
     /// <summary>
     /// The player's attack timer, like CharacterUI.FixedUpdate on the monster's side. The fight ends
-    /// when CharacterUI clears attacking (death, spar) or when the player has left the tile.
+    /// when CharacterUI clears attacking (death, spar), when the player has left the tile or when
+    /// the player yields a spar at a fifth of its hp.
     /// </summary>
     void FixedUpdate()
     {
@@ -127,6 +128,17 @@ public class Player : MonoBehaviour
             iscompeting = false;
             state = zhuantaiputong.idle;
             clickmanager.Instance.talkfunction("你逃离了" + target.characterget.Name + "的纠缠。", "yellow");
+            return;
+        }
+        if (iscompeting && currenthp <= 0.2f * maxhp)
+        {
+            //切磋落败，认输罢手
+            if (currenthp <= 0)
+            {
+                currenthp = 1;
+            }
+            clickmanager.Instance.talkfunction(string.Format("你后退数步，气息紊乱，拱手道：“{0}技高一筹，在下甘拜下风！”", target.characterget.Name), "green");
+            stopfight();
             return;
         }
         attackindex += Time.deltaTime;
@@ -201,17 +213,18 @@ public class Player : MonoBehaviour
         clickmanager.Instance.talkfunction(string.Format("你{2}对{0}造成了<color=red>{1}</color>伤害。", monster.characterget.Name, number, content));
     }
 
-    //技能的目标：当前选中的人物
+    //技能的目标：正在交手的对手
     CharacterUI selected()
     {
-        return Objectget != null ? Objectget.GetComponent<CharacterUI>() : null;
+        return attacking ? target : null;
     }
 
     //被攻击，由SendMessage调用
     void beattack(int attack)
     {
         currenthp -= attack;
-        if (currenthp <= 0)
+        //切磋不会倒下，由FixedUpdate认输
+        if (currenthp <= 0 && !iscompeting)
         {
             currenthp = 0;
             state = zhuantaiputong.die;
@@ -225,6 +238,17 @@ public class Player : MonoBehaviour
     /// </summary>
     public void ifstateisdie()
     {
+        stopfight();
+        if (!idlelist.Contains("<濒死>"))
+        {
+            idlelist.Add("<濒死>");
+        }
+        clickmanager.Instance.talkfunction("你眼前一黑，重重倒在地上，只剩一口气吊着，陷入了濒死之中。", "red");
+    }
+
+    //双方罢手
+    void stopfight()
+    {
         if (target != null)
         {
             target.attacking = false;
@@ -233,12 +257,7 @@ public class Player : MonoBehaviour
         attacking = false;
         beattacked = false;
         iscompeting = false;
-        if (!idlelist.Contains("<濒死>"))
-        {
-            idlelist.Add("<濒死>");
-        }
         state = zhuantaiputong.idle;
-        clickmanager.Instance.talkfunction("你眼前一黑，重重倒在地上，只剩一口气吊着，陷入了濒死之中。", "red");
     }
 
     public bool judgementisatsamemap(GameObject player, GameObject monster)

@@ -9,11 +9,11 @@ public class CombatTests : Play
     static readonly string[] ToMine = { "click 田间小路", "click 山间小道", "click 石板桥", "click 村口", "click 铁匠铺", "click 肉铺",
         "click 牛宅", "click 南村小路", "click 荒田", "click 矿路", "click 废矿小道", "click 矿场入口" };
 
-    // Lets game time pass a tenth of a second at a time until the log shows text.
+    // Lets game time pass a frame at a time until the log shows text.
     string Until(string text, int seconds = 300)
     {
         string printed = "";
-        for (int i = 0; i < seconds * 10 && !printed.Contains(text); i++) printed += Do("wait 0.1");
+        for (int i = 0; i < seconds * 50 && !printed.Contains(text); i++) printed += Do("wait 0.02");
         return printed;
     }
 
@@ -96,6 +96,13 @@ public class CombatTests : Play
         Assert.InRange(granny.currenthp, 0, granny.uimaxhp / 5);
         Assert.False(Player.Instance.attacking || granny.attacking);
         Assert.DoesNotContain("对婆婆造成了", Do("wait 10"));
+        granny.currenthp = granny.uimaxhp;
+        Player.Instance.currenthp = Player.Instance.maxhp / 5 + 1;
+        Player.Instance.basicHuti = 0;
+        Assert.Contains("你后退数步，气息紊乱，拱手道：“婆婆技高一筹，在下甘拜下风！”", Do("click 切磋") + Until("甘拜下风"));
+        Assert.InRange(Player.Instance.currenthp, 1, Player.Instance.maxhp / 5);
+        Assert.False(Player.Instance.iscompeting || granny.iscompeting || Player.Instance.idlelist.Contains("<濒死>"));
+        Assert.DoesNotContain("对你造成了", Do("wait 10"));
     }
 
     [Fact]

@@ -45,8 +45,10 @@ public class DataTests : Play
         Assert.All(Ids((1, 19)), id => Assert.NotNull(Data.GetskillById(id)));
         Assert.All(new[] { "采矿术", "采集术", "钓术", "猎术", "锻造术", "炼丹术" }, name => Assert.Equal(Skill.SkillType.Zashu, ((Skill)Data.GetskillByName(name)).Theskilltype));
         List<Skill> skills = Ids((1, 100)).Select(Data.GetskillById).OfType<Skill>().ToList();
-        foreach (string cast in new[] { "龟息术", "王八乱打", "杀猪三刀", "厚土泽天", "破石一击", "刺目一爪", "窜云式", "雀落枝头", "天刀斩", "水毒入体", "六道水轮回", "一气归元", "无极神吸", "天火劫" })
+        string[] casts = { "龟息术", "王八乱打", "杀猪三刀", "厚土泽天", "破石一击", "刺目一爪", "窜云式", "雀落枝头", "天刀斩", "水毒入体", "六道水轮回", "一气归元", "无极神吸", "天火劫" };
+        foreach (string cast in casts)
             Assert.Contains(skills, s => s.ZhaoshiName == cast);
+        Assert.All(skills.Where(s => s.Theskilltype != Skill.SkillType.Zashu), s => Assert.Contains(s.ZhaoshiName, casts));
         Assert.Contains(skills, s => s.Theskilltype == Skill.SkillType.Xinfa);
         Assert.Contains(skills, s => s.Theskilltype == Skill.SkillType.Shengfa);
     }

@@ -94,7 +94,9 @@ public class SkillTests : Play
     {
         NewGame();
         Skillpanel.Instance.StoreSkill(2);
-        Do("click 王八拳", "click 运功", "click 烂泥塘", "click 泥鬼", "click 攻击");
+        Assert.DoesNotContain("对泥鬼造成了", Do("click 王八拳", "click 运功", "click 烂泥塘", "click 泥鬼", "click 王八乱打", "wait 8"));
+        Player.Instance.currentneiyuan = 100;
+        Do("click 攻击");
         CharacterUI ghost = GameObject.Find("泥鬼").GetComponent<CharacterUI>();
         Assert.Contains("你一招乱拳防不胜防,对泥鬼造成了", Do("click 王八乱打"));
         Assert.Equal(70, Player.Instance.currentneiyuan);

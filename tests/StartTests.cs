@@ -90,6 +90,8 @@ public class StartTests : Play
         Assert.Contains("你暮然回首，一片茫然，停止了打斗。", s);
         Assert.Contains("你来到了破茅屋。", s);
         Assert.Contains("读取完毕!", s);
+        Assert.Null(UnityEngine.GameObject.Find("创建角色"));
+        Assert.Equal("韩立\n", Do("show 玩家名字"));
         Assert.Equal(("韩立", 777, Player.Jingjie.Lianti, Player.zhuantaiputong.idle), (P.Playername, P.CoinAmount, P.myjingjie, P.state));
         Assert.Contains("接命丹", Do("show Allbagpart"));
         Assert.Contains("王八拳", Do("show SkillPanel"));

@@ -18,7 +18,7 @@ public class WorldTests : Play
         Assert.Contains("你来到了破茅屋。", s);
         Assert.Contains("泥巴沟-----破茅屋\n" + InventoryManager.Instance.returndescription("破茅屋"), s);
         Assert.All(new[] { "破箱子", "草蒲团", "婆婆" }, thing => Assert.Contains(thing, s));
-        Assert.Contains("你来到了云外村。", Walk("荒僻野地 " + Village + " 集市"));
+        Assert.Contains("你来到了云外村。", Walk("荒僻野地 " + Village));
     }
 
     [Fact]
