@@ -36,9 +36,10 @@ public class AIButton : MonoBehaviour
 	/// </summary>
 	public void startattack()
 	{
-		// A real fight starts only from the idle state; the state then becomes zhangdou so a
-		// second press falls to the busy message.
-		if(Player.Instance.state == Player.zhuantaiputong.idle)
+		// A real fight starts only from the idle state and not against a character already
+		// fighting (a duel keeps the state idle); the state then becomes zhangdou so a second
+		// press falls to the busy message.
+		if(Player.Instance.state == Player.zhuantaiputong.idle && !characterget.attacking)
 		{
 			Player.Instance.state = Player.zhuantaiputong.zhangdou;
 			Player.Instance.attacking = true;
@@ -63,8 +64,9 @@ public class AIButton : MonoBehaviour
 	public void starttryattack()
 	{
 		// A duel checks the same idle state but never changes it, so it is marked only by the
-		// iscompeting flags on both sides.
-		if(Player.Instance.state == Player.zhuantaiputong.idle)
+		// iscompeting flags on both sides, and the character's attacking flag turns a second
+		// press away.
+		if(Player.Instance.state == Player.zhuantaiputong.idle && !characterget.attacking)
 		{
 			Player.Instance.attacking = true;
 			characterget.attacking = true;

@@ -207,9 +207,6 @@ public class CharacterPanel : Inventory
 
         TernalZhanLi = zhanli;
 
-        // Stored before the effects below, so the displayed attack speed ignores them.
-        TernalAttackspeed = attackspeed;
-
         // Effects run in this fixed order, each acting on the result of the ones before. Every
         // multiply truncates to int. Example: 轻伤 then 虚弱 take 力道 100 to 70, then 49. A later 濒死
         // overrides all earlier changes with 1.
@@ -310,6 +307,7 @@ public class CharacterPanel : Inventory
         TernalKuangbao = KuangbaoSum;
         TernalHp = basichp;
         TernalMp = basicmp;
+        TernalAttackspeed = attackspeed;
 
         // Slots {0} to {5} take the combat stats after effects. {23} is combat power taken before
         // effects.
@@ -462,7 +460,8 @@ public class CharacterPanel : Inventory
             }
         }
         data = www.text;  //www中的text
-        string[] itemsString = data.Split('-');
+        string[] itemsString = SplitRecords(data);
+        ClearSlots();
         // Skips the last piece, which is whatever follows the final '-'. Index i must line up with
         // slotList, so slot order has to match the order used when saving.
         for (int i = 0; i < itemsString.Length - 1; i++)
@@ -470,8 +469,8 @@ public class CharacterPanel : Inventory
             string _itemsString = itemsString[i];
             if (_itemsString != "x")   //既然不是空格子，就获得对应的信息
             {
-                // Splitting on '*' and '-' assumes the JSON contains neither character.
-                string[] value = _itemsString.Split('*');
+                // The JSON keeps any '*' of its own: only the first two split off.
+                string[] value = _itemsString.Split(new char[] { '*' }, 3);
                 int type = int.Parse(value[0]);
                 int amount = int.Parse(value[1]);
                 string jsonString = value[2];

@@ -538,6 +538,7 @@ public class CharacterUI : MonoBehaviour
         uikuangbao = uikuangbaostatic;
         uilingdong = uilingdongstatic;
         uihuti = uihutistatic;
+        attackspeed = characterget.Attackspeed;
         //混乱
         if (idlelist.Find((a => { return a == "<混乱>"; })) != null)
         {
@@ -555,9 +556,6 @@ public class CharacterUI : MonoBehaviour
             uihuti = 0;
             uigedang = 0;
             uikuangbao = 0;
-
-            // attackspeed is not restored at the top of this method. After a status changes it,
-            // the new value stays until another status sets it again.
             attackspeed = 1000;
         }
         //中毒

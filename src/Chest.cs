@@ -166,7 +166,8 @@ public class Chest:Inventory
 		//进行数据读取
 		dataStr = www.text;
 		//分割首先是以-进行分割存储
-		string[] inventoryArray = dataStr.Split('-');
+		string[] inventoryArray = SplitRecords(dataStr);
+		ClearSlots();
 
 		//遍历数组
 		for (int i = 0; i < inventoryArray.Length - 1; i++)
@@ -178,7 +179,7 @@ public class Chest:Inventory
 			if (itemAndAmount != "x")
 			{
 				//它需要将字符串以*作为分隔符进行分割，并将分割后的子字符串存储在一个字符串数组中，然后使用数组长度来循环.
-				string[] itemAndAmountArray = itemAndAmount.Split('*');
+				string[] itemAndAmountArray = itemAndAmount.Split(new char[] { '*' }, 3);
 				//转换为int类型
 				int itemType = int.Parse(itemAndAmountArray[0]);
 				int itemAmount = int.Parse(itemAndAmountArray[1]);

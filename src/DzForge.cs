@@ -207,14 +207,15 @@ public class DzForge : Inventory
 
         // A "-" inside the item JSON would split an entry, so item text must not contain "-" or
         // "*".
-        string[] jsonArr = jsonStr.Split('-');
+        string[] jsonArr = SplitRecords(jsonStr);
+        ClearSlots();
         // The last piece after the final "-" is only the trailing newline, so it is skipped.
         for (int i = 0; i < jsonArr.Length - 1; i++)
         {
             string item = jsonArr[i];
             if (item != "x")
             {
-                string[] itemInfoArr = item.Split('*');
+                string[] itemInfoArr = item.Split(new char[] { '*' }, 3);
                 //种类
                 int type = int.Parse(itemInfoArr[0]);
                 //数量

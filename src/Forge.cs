@@ -192,14 +192,15 @@ public class Forge : Inventory
         jsonStr = bundle.text;
 
         // Any "-" or "*" inside the serialized item text would break this split.
-        string[] jsonArr = jsonStr.Split('-');
+        string[] jsonArr = SplitRecords(jsonStr);
+        ClearSlots();
         // The final element is the newline left after the last "-", so the loop stops one short.
         for (int i = 0; i < jsonArr.Length - 1; i++)
         {
             string item = jsonArr[i];
             if (item != "x")
             {
-                string[] itemInfoArr = item.Split('*');
+                string[] itemInfoArr = item.Split(new char[] { '*' }, 3);
                 //种类
                 int type = int.Parse(itemInfoArr[0]);
                 //数量

@@ -136,14 +136,15 @@ public class HechengPanel : Inventory
         while (!bundle.isDone) ;
         jsonStr = bundle.text;
 
-        string[] jsonArr = jsonStr.Split('-');
+        string[] jsonArr = SplitRecords(jsonStr);
+        ClearSlots();
         // The trailing newline element is skipped; every other element maps to slotList[i].
         for (int i = 0; i < jsonArr.Length - 1; i++)
         {
             string item = jsonArr[i];
             if (item != "x")
             {
-                string[] itemInfoArr = item.Split('*');
+                string[] itemInfoArr = item.Split(new char[] { '*' }, 3);
                 //种类
                 int type = int.Parse(itemInfoArr[0]);
                 //数量

@@ -76,4 +76,66 @@ public class Inventory : MonoBehaviour
         }
         return null;
     }
+
+    /// <summary>
+    /// Empties every slot at once, so a load fills the panel afresh instead of adding to what it
+    /// already holds.
+    /// </summary>
+    public void ClearSlots()
+    {
+        foreach (Slot slot in slotList)
+        {
+            while (slot.transform.childCount > 0)
+            {
+                DestroyImmediate(slot.transform.GetChild(0).gameObject);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Splits a save file into its slot records at each '-' that stands outside an item's JSON, so a
+    /// negative number or a '-' in a text comes back whole. Like string.Split, the piece after the
+    /// last '-' (the line break) is the last element.
+    /// </summary>
+    public static string[] SplitRecords(string data)
+    {
+        System.Collections.Generic.List<string> records = new System.Collections.Generic.List<string>();
+        int start = 0;
+        int depth = 0;
+        bool instring = false;
+        for (int i = 0; i < data.Length; i++)
+        {
+            char c = data[i];
+            if (instring)
+            {
+                if (c == '\\')
+                {
+                    i++;
+                }
+                else if (c == '"')
+                {
+                    instring = false;
+                }
+            }
+            else if (c == '"')
+            {
+                instring = true;
+            }
+            else if (c == '{')
+            {
+                depth++;
+            }
+            else if (c == '}')
+            {
+                depth--;
+            }
+            else if (c == '-' && depth == 0)
+            {
+                records.Add(data.Substring(start, i - start));
+                start = i + 1;
+            }
+        }
+        records.Add(data.Substring(start));
+        return records.ToArray();
+    }
 }

@@ -30,6 +30,8 @@ public class InventoryManager : MonoBehaviour {
 
     public GameObject[] missioncharacter;
     public GameObject[] missionmaps;
+    //放出来的任务怪，再读档时先收回
+    private List<GameObject> missionmonsters = new List<GameObject>();
     public GameObject Tippanel;
     public GameObject tipposition;
     public List<Item> itemList;
@@ -826,11 +828,17 @@ public class InventoryManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Respawns each mission monster whose kill flag is false. Index pairs must line up between
-    /// missioncharacter and missionmaps; guanjia uses slot 3 and limao slot 2.
+    /// Removes the mission monsters spawned before, then respawns each one whose kill flag is
+    /// false. Index pairs must line up between missioncharacter and missionmaps; guanjia uses slot 3
+    /// and limao slot 2.
     /// </summary>
     public void setcharacter()
     {
+        foreach (GameObject monster in missionmonsters)
+        {
+            Destroy(monster);
+        }
+        missionmonsters.Clear();
         if (!MissionData.Instance.judgemission("iskillnigui"))
         {
             reproducemonster(missioncharacter[0],missionmaps[0]);
@@ -895,6 +903,7 @@ public class InventoryManager : MonoBehaviour {
         go.transform.SetParent(map.transform);
         go.transform.localPosition = Vector3.zero;
         go.name = monsterget.name;
+        missionmonsters.Add(go);
 
         // Sets only the first Text found in the clone's hierarchy, so the prefab's label must be
         // that first Text.

@@ -128,7 +128,9 @@ public class ItemButton : MonoBehaviour
         if (getskill.Item != null)
         {
             // Learning a skill also spawns a cast button under 技能模块; the name is copied into a
-            // local so the listener keeps working after getskill's object is destroyed below.
+            // local so the listener keeps working after getskill's object is destroyed below. It
+            // leaves its learned slot first, so a skill it displaces always finds a place there.
+            getskill.transform.SetParent(null);
             Skillpanel.Instance.PutOn(getskill.Item);
             GameObject anniu = Instantiate(buttonforskill);
             anniu.transform.SetParent(GameObject.Find("技能模块").transform);

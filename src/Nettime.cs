@@ -81,9 +81,9 @@ public class Nettime : MonoBehaviour
     }
     public string readtimetodata()
     {
-        // The coroutine has not finished when this returns. The value comes from an earlier fetch,
-        // or is empty if none has arrived yet.
-        StartCoroutine(readtime());
+        // The fetch runs to its end first, so the value is the time just fetched. If that fetch
+        // fails, it is the time of an earlier one, or empty if none has arrived.
+        fetchnow(readtime());
         string returntime=string.Empty;
         if (time != null)
         {
@@ -93,13 +93,23 @@ public class Nettime : MonoBehaviour
     }
     public string savetimetodata()
     {
-        StartCoroutine(savetime());
+        fetchnow(savetime());
         string returntime = string.Empty;
         if (time != null)
         {
             returntime = Convert.ToString(GetTime(time));      
         }
         return returntime;
+    }
+    //等这次取时走完再往下，像读档时等WWW一样
+    void fetchnow(IEnumerator fetch)
+    {
+        while (fetch.MoveNext())
+        {
+            while (!((WWW)fetch.Current).isDone)
+            {
+            }
+        }
     }
     //接受一个string类型的参数,返回一个DateTime类型的格式时间(北京时间)
     public DateTime GetTime(string timeStamp)

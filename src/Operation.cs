@@ -285,6 +285,7 @@ public class Operation : MonoBehaviour {
 					Itemmanager.Instance.destroyitem (g.GetChild (0).GetComponent<ItemUI> ());
 					MissionData.Instance.missiondic ["advantruetime"] = 0;
 					 clickmanager.Instance.talkfunction ("消耗了一份干粮。", "red");
+					break;
 				}
 			}
 		}

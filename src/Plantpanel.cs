@@ -114,7 +114,8 @@ public class Plantpanel : Inventory
         while (!bundle.isDone) ;
         jsonStr = bundle.text;
 
-        string[] jsonArr = jsonStr.Split('-');
+        string[] jsonArr = SplitRecords(jsonStr);
+        ClearSlots();
         // Entry index i must line up with slotList index i, so the slot count must not change
         // between saving and loading.
         for (int i = 0; i < jsonArr.Length - 1; i++)
@@ -122,7 +123,7 @@ public class Plantpanel : Inventory
             string item = jsonArr[i];
             if (item != "x")
             {
-                string[] itemInfoArr = item.Split('*');
+                string[] itemInfoArr = item.Split(new char[] { '*' }, 3);
                 int type = int.Parse(itemInfoArr[0]);
                 int amount = int.Parse(itemInfoArr[1]);
                 string itemJson = itemInfoArr[2];

@@ -85,7 +85,7 @@ public class Skillmanager : MonoBehaviour {
                     atk = Player.Instance.basicQili + Player.Instance.basicGedang;
                      talkget = "这一拳威力惊人，";
                     player.forskillspecalattack(1, atk,talkget);
-                    if (monstercharacter!=null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, player.basicLingdong)!=true)
+                    if (monstercharacter!=null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, monstercharacter.uilingdong)!=true)
                     {
                         addileformonster(8, "<昏迷>",monstercharacter);
                         clickmanager.Instance.talkfunction(monstercharacter.characterget.Name+"陷入了昏迷！", "red");
@@ -99,7 +99,7 @@ public class Skillmanager : MonoBehaviour {
                     atk = 2*Player.Instance.basicQili;
                     talkget = "这一爪防不胜防，";
                     player.forskillspecalattack(1, atk, talkget);
-                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, player.basicLingdong) != true)
+                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, monstercharacter.uilingdong) != true)
                     {
                         addileformonster(12, "<失明>", monstercharacter);
                         clickmanager.Instance.talkfunction(monstercharacter.characterget.Name+"陷入了失明！", "red");
@@ -133,7 +133,7 @@ public class Skillmanager : MonoBehaviour {
                 if (judgempenough(50))
                 {
                     clickmanager.Instance.talkfunction("水流自天地而生，化作戾气，汹涌涌去。", "green");
-                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, player.basicLingdong) != true)
+                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, monstercharacter.uilingdong) != true)
                     {
                         addileformonster(12, "<中毒>", monstercharacter);
                         clickmanager.Instance.talkfunction(monstercharacter.characterget.Name+"中了毒！", "red");
@@ -172,7 +172,7 @@ public class Skillmanager : MonoBehaviour {
                     atk = monstercharacter != null ? (int)(monstercharacter.uimaxhp * 0.08f) : 0;
                      talkget = "这一吞惊天动地，";
                     player.forskillspecalattack(1, atk,talkget);
-                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, player.basicLingdong) != true)
+                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, monstercharacter.uilingdong) != true)
                     {
                         addileformonster(12, "<恐惧>", monstercharacter);
                         clickmanager.Instance.talkfunction(monstercharacter.characterget.Name+"陷入了恐惧！","red");
@@ -186,7 +186,7 @@ public class Skillmanager : MonoBehaviour {
                     atk = 2 * CharacterPanel.Instance.TernalJingli;
                     talkget = "天火焚烧一切，";
                     player.forskillspecalattack(1, atk,talkget);
-                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, player.basicLingdong) != true)
+                    if (monstercharacter != null && judgementshanbi(CharacterPanel.Instance.TernalJingzhun, monstercharacter.uilingdong) != true)
                     {
                         addileformonster(16, "<流血>", monstercharacter);
                         clickmanager.Instance.talkfunction(monstercharacter.characterget.Name+"陷入了烧伤流血！", "red");
@@ -311,9 +311,7 @@ public class Skillmanager : MonoBehaviour {
                     int life = (int)(monster.uimaxhp * 0.2f);
                     int neiyuan = (int)(monster.uimaxmp * 0.2f);
                     Award.Instance.recoverlifeformonster(life,monster);
-                    // recoverzhenqi takes no monster argument, so this mana recovery goes through
-                    // the same call the player skills use.
-                    Award.Instance.recoverzhenqi(neiyuan);
+                    monster.currentmp = System.Math.Min(monster.currentmp + neiyuan, monster.uimaxmp);
                     clickmanager.Instance.talkfunction(string.Format(monster.characterget.Name+"暗念心诀，一气化三清，天元自然成，恢复<color=blue>{0}</color>气血,恢复<color=blue>{1}</color>内元",life,neiyuan), "green");
                 }
                 break;

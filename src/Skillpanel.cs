@@ -289,7 +289,7 @@ public class Skillpanel : Inventory
 
         itemsData = www.text;
         //解析、分割字段
-        string[] itemsStrs = itemsData.Split('-');
+        string[] itemsStrs = SplitRecords(itemsData);
 
         // Index i maps straight to slotList[i]. A file with more entries than slots goes out of
         // range.

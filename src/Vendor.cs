@@ -194,7 +194,8 @@ public class Vendor : Inventory
 
         itemsData = www.text;
         //解析、分割字段
-        string[] itemsStrs = itemsData.Split('-');
+        string[] itemsStrs = SplitRecords(itemsData);
+        ClearSlots();
 
         // The last element after the final "-" is the trailing newline, so it is skipped.
         for (int i = 0; i < itemsStrs.Length - 1; i++)
@@ -204,7 +205,7 @@ public class Vendor : Inventory
             if (itemStr != "x")
             {
                 //分割物品的不同参数
-                string[] itemStrs = itemStr.Split('*');
+                string[] itemStrs = itemStr.Split(new char[] { '*' }, 3);
                 int itemNumber = int.Parse(itemStrs[0]);//物体的类型
                 int amount = int.Parse(itemStrs[1]);//物体数量
                 string itemJson = itemStrs[2];

@@ -42,10 +42,9 @@ public class clickmanager : MonoBehaviour {
                 // axis; a diagonal neighbour at distance squared 2 is rejected.
                 float distance = (player.transform.position - hit.collider.transform.position).sqrMagnitude;
                 Vector3 toplayer = hit.collider.transform.position;
-                // The condition parses as (adjacent AND idle) OR judgementistaopao(), so when
-                // judgementistaopao() is true the move is allowed from any distance and in any
+                // Only an adjacent tile; fleeing (judgementistaopao()) lets the move through in any
                 // state.
-                if (distance < 1.1f && Player.Instance.state == Player.zhuantaiputong.idle || Player.Instance.judgementistaopao()) {
+                if (distance < 1.1f && (Player.Instance.state == Player.zhuantaiputong.idle || Player.Instance.judgementistaopao())) {
                     // cannotin returns true when entry is allowed; it may also print a refusal
                     // line or consume a key before returning.
                     if (cannotin(hit.collider.name)) {

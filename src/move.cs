@@ -57,9 +57,9 @@ public class move : MonoBehaviour
                 Vector3 nextposition;
                 nextposition = hit.transform.position - Playerget.transform.position;
 
-                // Squared distance below 1 means the tile must be under one unit away, counting
-                // the player's own tile at a difference of zero.
-                if (nextposition.sqrMagnitude < 1f) {
+                // Squared distance, with the player's z of -0.3 in it: the 1.1 cutoff admits the
+                // player's own tile and the tiles one unit away along an axis (1.09).
+                if (nextposition.sqrMagnitude < 1.1f) {
                     showmainPlace(hit.collider.transform.position);
 
 

@@ -79,6 +79,7 @@ public class CombatTests : Play
         Assert.Contains("你没有办法离开，你正在战斗。", Do("click 荒僻野地"));
         string run = "";
         for (int i = 0; i < 50 && !run.Contains("找到一个空挡逃跑"); i++) run = Do("click 逃跑");
+        Assert.DoesNotContain("你来到了", Do("click 破茅屋"));
         string away = Do("click 荒僻野地", "wait 5");
         Assert.Contains("你来到了荒僻野地。", away);
         Assert.Contains("你逃离了泥鬼的纠缠。", away);
@@ -91,6 +92,7 @@ public class CombatTests : Play
     {
         NewGame();
         Assert.Contains("请赐教", Do("click 破茅屋", "click 婆婆", "click 切磋"));
+        Assert.Contains("你正在忙别的事情，没有办法开始。", Do("click 切磋"));
         Assert.Contains("婆婆后退数步，面色铁青，拱手道：“果然英雄出少年！”", Until("果然英雄出少年"));
         CharacterUI granny = GameObject.Find("婆婆").GetComponent<CharacterUI>();
         Assert.InRange(granny.currenthp, 0, granny.uimaxhp / 5);
@@ -103,6 +105,35 @@ public class CombatTests : Play
         Assert.InRange(Player.Instance.currenthp, 1, Player.Instance.maxhp / 5);
         Assert.False(Player.Instance.iscompeting || granny.iscompeting || Player.Instance.idlelist.Contains("<濒死>"));
         Assert.DoesNotContain("对你造成了", Do("wait 10"));
+    }
+
+    [Fact]
+    public void AMonstersStatusesAndRecoveryWorkOnItsOwnStats()
+    {
+        NewGame();
+        Do("click 烂泥塘", "click 泥鬼");
+        CharacterUI ghost = GameObject.Find("泥鬼").GetComponent<CharacterUI>();
+        float speed = ghost.attackspeed;
+        ghost.idlelist.Add("<昏迷>");
+        Do("wait 0.02");
+        Assert.Equal(1000, ghost.attackspeed);
+        ghost.idlelist.Remove("<昏迷>");
+        Do("wait 0.02");
+        Assert.Equal(speed, ghost.attackspeed);
+        Player.Instance.basicLingdong = 1000;
+        for (int i = 0; i < 10; i++)
+        {
+            ghost.idlelist.Clear();
+            ghost.uilingdong = 0;
+            Player.Instance.currentneiyuan = 100;
+            Skillmanager.Instance.skillallforplayer("破石一击");
+            Assert.Contains("<昏迷>", ghost.idlelist);
+        }
+        ghost.currentmp = 0;
+        Player.Instance.currentneiyuan = 10;
+        Skillmanager.Instance.skillallformonster("一气归元", ghost);
+        Assert.Equal((int)(ghost.uimaxmp * 0.2f), ghost.currentmp);
+        Assert.Equal(10, Player.Instance.currentneiyuan);
     }
 
     [Fact]

@@ -98,5 +98,9 @@ public class ItemTests : Play
         Assert.Contains("状态:<吸收中><破防>", Do("show 状态"));
         Assert.Equal(0, Stat("护体"));
         Assert.Equal(0, Stat("格挡"));
+        Assert.Equal(3, Stat("攻击速度"));
+        Player.Instance.idlelist.Add("<重伤>");
+        Do("wait 0.02");
+        Assert.Equal(10, Stat("攻击速度"));
     }
 }

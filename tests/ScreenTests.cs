@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -119,6 +120,10 @@ public class ScreenTests : Play
         string s = Do("wait 0.5");
         Assert.Contains("读取完毕。", s);
         Assert.Contains("储存完毕。", s);
+        string answer = Path.Combine(data, "time.txt");
+        File.WriteAllText(answer, "0=1000000000");
+        Nettime.Instance.timeurl = "file://" + answer;
+        Assert.Equal(Nettime.Instance.GetTime("1000000000").ToString(), Nettime.Instance.readtimetodata());
     }
 
     [Fact]

@@ -67,6 +67,21 @@ public class SkillTests : Play
     }
 
     [Fact]
+    public void ASkillPutAwayForAnotherKeepsALearnedSlotWhenTheListIsFull()
+    {
+        NewGame();
+        Skillpanel.Instance.StoreSkill(2);
+        Do("click 王八拳", "click 运功");
+        Skillpanel.Instance.StoreSkill(5);
+        foreach (SKillSlot slot in Skillpanel.Instance.commonskilllotlist) slot.Storeskillitem(InventoryManager.Instance.GetskillById(1));
+        Do("click 破石拳", "click 运功");
+        Assert.Contains("破石拳", Do("show allskill"));
+        Assert.Contains("王八拳", Do("show skilllist"));
+        Assert.Contains("破石一击", Do("show 技能模块"));
+        Assert.DoesNotContain("王八乱打", Do("show 技能模块"));
+    }
+
+    [Fact]
     public void TrainingFillsLayersUpToABottleneckThatABreakthroughOpens()
     {
         NewGame();

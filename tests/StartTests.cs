@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using UnityEngine;
 using Xunit;
 
 public class StartTests : Play
@@ -100,5 +102,48 @@ public class StartTests : Play
         Assert.Contains("云外村", Do("show 大地图"));
         Assert.Contains("止血散", Do("click 破箱子", "click 打开", "show ChestPanel"));
         Assert.DoesNotContain("泥鬼", Do("click 荒僻野地", "click 烂泥塘", "show 场景物体模块"));
+        Do("click 读档");
+        Assert.Single(Loop.Objects.Where(g => g.activeInHierarchy && g.name == "大黑狗"));
+        Assert.Equal(1, Knapsack.Instance.slotList.Single(slot => slot.transform.childCount > 0 && slot.GetItemId() == 1).transform.GetChild(0).GetComponent<ItemUI>().Amount);
+    }
+
+    // A copy of a catalogue item whose text holds the save file's separators.
+    static T Marked<T>(Item item) where T : Item
+    {
+        T copy = JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(item));
+        copy.Description = "泥-水*浸";
+        return copy;
+    }
+
+    [Fact]
+    public void ItemsWhoseDataHoldsAHyphenOrAnAsteriskComeBackToEveryPanel()
+    {
+        NewGame();
+        Inventory[] panels = { Knapsack.Instance, Forge.Instance, DzForge.Instance, Vendor.Instance, Chest.Instance, Plantpanel.Instance, HechengPanel.Instance };
+        foreach (Inventory panel in panels)
+        {
+            panel.ClearSlots();
+            Equipment boots = Marked<Equipment>(InventoryManager.Instance.GetItemById(79));
+            boots.Huti = -2;
+            panel.slotList[0].StoreItem(boots);
+            panel.slotList[1].StoreItem(InventoryManager.Instance.GetItemById(17));
+        }
+        CharacterPanel.Instance.PutOn(Marked<Equipment>(InventoryManager.Instance.GetItemById(79)));
+        linggen root = Marked<linggen>(InventoryManager.Instance.GetItemById(20));
+        root.Jingli = -1;
+        linggenpanel.Instance.PutOn(root);
+        Skillpanel.Instance.StoreSkill(Marked<Skill>(InventoryManager.Instance.GetskillById(2)));
+        Do("click 存档");
+        Restart();
+        Do("click 读档");
+        Item In(Slot slot) => slot.transform.childCount > 0 ? (slot.transform.GetChild(0).GetComponent<ItemUI>()?.Item ?? slot.transform.GetChild(0).GetComponent<SkilitemUI>().Item) : null;
+        foreach (Inventory panel in new Inventory[] { Knapsack.Instance, Forge.Instance, DzForge.Instance, Vendor.Instance, Chest.Instance, Plantpanel.Instance, HechengPanel.Instance })
+        {
+            Assert.Equal(("泥-水*浸", -2), (In(panel.slotList[0]).Description, ((Equipment)In(panel.slotList[0])).Huti));
+            Assert.Equal("干粮", In(panel.slotList[1]).Name);
+        }
+        Assert.Contains(CharacterPanel.Instance.slotList, slot => In(slot)?.Description == "泥-水*浸");
+        Assert.Contains(linggenpanel.Instance.slotList, slot => In(slot) is linggen found && found.Jingli == -1 && found.Description == "泥-水*浸");
+        Assert.Contains(Skillpanel.Instance.slotList, slot => In(slot)?.Description == "泥-水*浸");
     }
 }

@@ -78,6 +78,10 @@ public class WorldTests : Play
         Assert.Contains("消耗了一份干粮。", s);
         Assert.Contains("你身上还有1块干粮。", Do("click 探险"));
         Assert.Equal(Player.zhuantaiputong.idle, P.state);
+        Knapsack.Instance.slotList[10].StoreItem(InventoryManager.Instance.GetItemById(17));
+        MissionData.Instance.missiondic["advantruetime"] = 9;
+        Assert.Contains("消耗了一份干粮。", Do("click 探险", "wait 18.1"));
+        Assert.Contains("你身上还有1块干粮。", Do("click 探险"));
     }
 
     [Fact]
