@@ -210,7 +210,7 @@ public class Award : MonoBehaviour
 			{
 				if (MissionData.Instance.missiondic["isfindqinghe"] == 0)
 				{
-					clickmanager.Instance.talkfunction("你发现了青河溪！", "yelow");
+					clickmanager.Instance.talkfunction("你发现了青河溪！", "yellow");
 					MissionData.Instance.missiondic["isfindqinghe"]=1;
 				}
 				else
@@ -396,9 +396,8 @@ public class Award : MonoBehaviour
 	//奖励灵根炼化
 	public void awardlianhua(ItemUI linggenitemui)
 	{
-		// This only checks that lingyuan is positive, so subtracting basicwudao can push it below
-		// zero.
-		if(Player.Instance.lingyuan>0)
+		// Each step needs basicwudao lingyuan, so lingyuan never goes below zero.
+		if(Player.Instance.lingyuan>=Player.Instance.basicwudao)
 		{
 			clickmanager.Instance.talkfunction("你消耗了"+Player.Instance.basicwudao+"点灵气，融入灵根。","yellow");
 			Player.Instance.lingyuan-=Player.Instance.basicwudao;

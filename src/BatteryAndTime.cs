@@ -30,8 +30,7 @@ public class BatteryAndTime : MonoBehaviour
     private IEnumerator UpdataTime()
     {
         DateTime time = DateTime.Now;
-        // Minutes are not zero-padded, so 9:05 shows as "9:5".
-        textlog.text +=string.Format("{0}:{1}", time.Hour, time.Minute);
+        textlog.text +=string.Format("{0}:{1:D2}", time.Hour, time.Minute);
         
         // Waits until the next whole minute. For example, at 42 seconds it waits 18.
         yield return new WaitForSeconds( 60 - time.Second);
@@ -39,7 +38,7 @@ public class BatteryAndTime : MonoBehaviour
         while (true)
         {
             DateTime now = DateTime.Now;
-            textlog.text +="\n当前系统时间:"+string.Format("{0}:{1}", now.Hour, now.Minute);
+            textlog.text +="\n当前系统时间:"+string.Format("{0}:{1:D2}", now.Hour, now.Minute);
             yield return new WaitForSeconds(60);
         }
     }
@@ -85,7 +84,7 @@ public class BatteryAndTime : MonoBehaviour
     void GetNetWoker()
     {
         NetworkReachability state = Application.internetReachability;
-        // This writes no leading newline, so the text runs on from the previous line.
+        textlog.text += "\n当前网络状态:";
         if (state == NetworkReachability.NotReachable)
             textlog.text += "网络不可用状态";
         else if (state == NetworkReachability.ReachableViaLocalAreaNetwork)

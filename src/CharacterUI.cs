@@ -542,10 +542,9 @@ public class CharacterUI : MonoBehaviour
         //混乱
         if (idlelist.Find((a => { return a == "<混乱>"; })) != null)
         {
-            // Penalties are taken from the unscaled characterget stats, not from the rarity-scaled
-            // ones. A legendary monster under a penalty therefore drops to the base-stat fraction.
-            // Example: Jingzhun 50 under confusion gives 40, whatever the rarity.
-            uijingzhun = (int)(0.8f * characterget.Jingzhun);
+            // Penalties are taken from the rarity-scaled stats. Example: Jingzhun 50 under
+            // confusion gives 40.
+            uijingzhun = (int)(0.8f * uijingzhunstatic);
         }
         //昏迷
         if (idlelist.Find((a => { return a == "<昏迷>"; })) != null)
@@ -575,29 +574,29 @@ public class CharacterUI : MonoBehaviour
         //重伤
         if (idlelist.Find((a => { return a == "<重伤>"; })) != null)
         {
-            uiqili = (int)(0.4f * characterget.Jingli);
-            uilingdong = (int)(0.4f * characterget.Lingdong);
-            uijingzhun = (int)(0.4f * characterget.Jingzhun);
-            uigedang = (int)(0.4f * characterget.Gedang);
-            uihuti = (int)(0.4f * characterget.Huti);
-            uikuangbao = (int)(0.4f * characterget.Kuangbao);
+            uiqili = (int)(0.4f * uiqilistatic);
+            uilingdong = (int)(0.4f * uilingdongstatic);
+            uijingzhun = (int)(0.4f * uijingzhunstatic);
+            uigedang = (int)(0.4f * uigedangstatic);
+            uihuti = (int)(0.4f * uihutistatic);
+            uikuangbao = (int)(0.4f * uikuangbaostatic);
             attackspeed = 10.0f;
         }
         //轻伤
         if (idlelist.Find((a => { return a == "<轻伤>"; })) != null)
         {
-            uiqili = (int)(0.7f * characterget.Jingli);
-            uilingdong = (int)(0.7f * characterget.Lingdong);
-            uijingzhun = (int)(0.7f * characterget.Jingzhun);
-            uigedang = (int)(0.7f * characterget.Gedang);
-            uihuti = (int)(0.7f * characterget.Huti);
-            uikuangbao = (int)(0.7f * characterget.Kuangbao);
+            uiqili = (int)(0.7f * uiqilistatic);
+            uilingdong = (int)(0.7f * uilingdongstatic);
+            uijingzhun = (int)(0.7f * uijingzhunstatic);
+            uigedang = (int)(0.7f * uigedangstatic);
+            uihuti = (int)(0.7f * uihutistatic);
+            uikuangbao = (int)(0.7f * uikuangbaostatic);
             attackspeed = 6.0f;
         }
         //虚弱
         if (idlelist.Find((a => { return a == "<虚弱>"; })) != null)
         {
-            uiqili = (int)(0.7f * characterget.Jingli);
+            uiqili = (int)(0.7f * uiqilistatic);
         }
         //恐惧
         if (idlelist.Find((a => { return a == "<恐惧>"; })) != null)
@@ -1126,10 +1125,10 @@ public class CharacterUI : MonoBehaviour
             //流血在攻击后
             if (idlelist.Find((a => { return a == "<流血>"; })) != null)
             {
-                // Bleed cuts 5% from max hp, not current hp, and the loss compounds on each hit.
-                // Example: 200 becomes 190, then 181.
+                // Bleed takes 5% of max hp from current hp on each hit. Example: max hp 200 costs
+                // 10.
                 clickmanager.Instance.talkfunction(string.Format("{0}身上的伤口开始流血，受到{1}伤害。", characterget.Name, (int)(0.05f * uimaxhp)), "red");
-                uimaxhp -= (int)(0.05f * uimaxhp);
+                currenthp -= (int)(0.05f * uimaxhp);
             }
         }
         else if (iskongju)

@@ -11,8 +11,8 @@ public class GetfromChest : MonoBehaviour
 
     public int[] itemarry;//箱子里有多个物品。随机生成。
     /// <summary>
-    /// The fixed size of 5 caps how many items can drop; itemarry entries past the fifth successful
-    /// roll would overflow this array.
+    /// The fixed size of 5 caps how many items can drop; successful rolls past the fifth are
+    /// dropped.
     /// </summary>
     private int[] getitemarry= {-1,-1,-1,-1,-1 };//真正得到的物品
 
@@ -48,7 +48,7 @@ public class GetfromChest : MonoBehaviour
             // The int overload excludes the upper bound, giving 1 to 5, so each candidate drops
             // with a 1 in 5 chance.
             int temp = Random.Range(1, 6);
-            if (temp == 1)
+            if (temp == 1 && index < getitemarry.Length)
             {
                 getitemarry[index] = itemarry[i];
                 index++;

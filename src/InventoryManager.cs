@@ -673,7 +673,7 @@ public class InventoryManager : MonoBehaviour {
             {
                 timetime = (int)(0.006f * timetime);
             }
-           if (timetime <960)
+           else if (timetime <960)
             {
                 timetime = (int)(0.005f * timetime);
             }
@@ -699,7 +699,7 @@ public class InventoryManager : MonoBehaviour {
             {
                 timetime = (int)(0.006f * timetime);
             }
-            if (timetime < 960)
+            else if (timetime < 960)
             {
                 timetime = (int)(0.005f * timetime);
             }
@@ -722,7 +722,7 @@ public class InventoryManager : MonoBehaviour {
             {
                 timetime = (int)(0.006f * timetime);
             }
-            if (timetime < 960)
+            else if (timetime < 960)
             {
                 timetime = (int)(0.005f * timetime);
             }
@@ -743,7 +743,7 @@ public class InventoryManager : MonoBehaviour {
             {
                 timetime = (int)(0.006f * timetime);
             }
-            if (timetime < 960)
+            else if (timetime < 960)
             {
                 timetime = (int)(0.005f * timetime);
             }

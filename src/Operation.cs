@@ -64,6 +64,10 @@ public class Operation : MonoBehaviour {
 	/// 每帧刷新进入各项状态刷新
 	/// </summary>
 	void Update(){
+		//闲下来时轮次计时归零，下一件事从头计时
+		if (Player.Instance.state == Player.zhuantaiputong.idle) {
+			operationindex = 0;
+		}
 		// These are separate ifs, not else-ifs. A handler that sets idle leaves the later checks
 		// false for the rest of this frame.
 		if (Player.Instance.state == Player.zhuantaiputong.advantrue) {

@@ -82,7 +82,7 @@ public class ScreenTests : Play
     public void TheClockBatteryAndNetworkLinesShowAndTheClockTicks()
     {
         string s = Do("show 时间电量");
-        Assert.Matches(@"(?m)^\d+:\d+\n当前手机电量:-?\d+(当用户使用WiFi或网线时|当用户使用移动网络时|网络不可用状态)", s);
+        Assert.Matches(@"(?m)^\d+:\d\d\n当前手机电量:-?\d+\n当前网络状态:(当用户使用WiFi或网线时|当用户使用移动网络时|网络不可用状态)", s);
         Assert.Contains("当前系统时间:", Do("wait 60", "show 时间电量"));
     }
 
