@@ -118,9 +118,10 @@ public class StartTests : Play
     [Fact]
     public void ItemsWhoseDataHoldsAHyphenOrAnAsteriskComeBackToEveryPanel()
     {
+        // The panels of this run (a new run has new ones).
+        Inventory[] Panels() => new Inventory[] { Knapsack.Instance, Forge.Instance, DzForge.Instance, Vendor.Instance, Chest.Instance, Plantpanel.Instance, HechengPanel.Instance };
         NewGame();
-        Inventory[] panels = { Knapsack.Instance, Forge.Instance, DzForge.Instance, Vendor.Instance, Chest.Instance, Plantpanel.Instance, HechengPanel.Instance };
-        foreach (Inventory panel in panels)
+        foreach (Inventory panel in Panels())
         {
             panel.ClearSlots();
             Equipment boots = Marked<Equipment>(InventoryManager.Instance.GetItemById(79));
@@ -137,7 +138,7 @@ public class StartTests : Play
         Restart();
         Do("click 读档");
         Item In(Slot slot) => slot.transform.childCount > 0 ? (slot.transform.GetChild(0).GetComponent<ItemUI>()?.Item ?? slot.transform.GetChild(0).GetComponent<SkilitemUI>().Item) : null;
-        foreach (Inventory panel in new Inventory[] { Knapsack.Instance, Forge.Instance, DzForge.Instance, Vendor.Instance, Chest.Instance, Plantpanel.Instance, HechengPanel.Instance })
+        foreach (Inventory panel in Panels())
         {
             Assert.Equal(("泥-水*浸", -2), (In(panel.slotList[0]).Description, ((Equipment)In(panel.slotList[0])).Huti));
             Assert.Equal("干粮", In(panel.slotList[1]).Name);
