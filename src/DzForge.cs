@@ -205,8 +205,7 @@ public class DzForge : Inventory
         while (!bundle.isDone);
         jsonStr = bundle.text;
 
-        // A "-" inside the item JSON would split an entry, so item text must not contain "-" or
-        // "*".
+        // Entries split at "-" only outside the item JSON, so item text may contain "-" or "*".
         string[] jsonArr = SplitRecords(jsonStr);
         ClearSlots();
         // The last piece after the final "-" is only the trailing newline, so it is skipped.

@@ -191,7 +191,7 @@ public class Forge : Inventory
         while (!bundle.isDone);
         jsonStr = bundle.text;
 
-        // Any "-" or "*" inside the serialized item text would break this split.
+        // A "-" or "*" inside the serialized item text is kept: entries split only outside it.
         string[] jsonArr = SplitRecords(jsonStr);
         ClearSlots();
         // The final element is the newline left after the last "-", so the loop stops one short.

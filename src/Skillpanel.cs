@@ -248,8 +248,7 @@ public class Skillpanel : Inventory
                 SkilitemUI itemUI = slot.transform.GetChild(0).GetComponent<SkilitemUI>();
                 //储存物体json
                 string itemJson = JsonConvert.SerializeObject(itemUI.Item);
-                // This relies on the skill JSON never containing "-", because the loader splits on
-                // every "-".
+                // The skill JSON may contain "-": the loader splits only outside the JSON.
                 sb.Append(itemJson + "-");
             }
             else
