@@ -1,4 +1,4 @@
-// Jobs 28–33: touching characters, fights, near death, escape, spars, corpses, errands, respawn.
+// Touching characters, fights, near death, escape, spars, corpses, errands, respawn.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;

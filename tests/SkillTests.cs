@@ -1,4 +1,4 @@
-// Jobs 25–27: learning skills from books, the skill panel, casting.
+// Learning skills from books, the skill panel, casting.
 using System.Linq;
 using UnityEngine;
 using Xunit;
