@@ -43,26 +43,24 @@ public class MapitemUI : MonoBehaviour
         // Names not matched by any branch get an empty panel apart from the look message.
         if (thisitemname=="黄泥洞")
         {
-            // This local hides the component's own gameObject property inside the branch; handlers
-            // that must act on the scene object use this.gameObject explicitly.
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             // Every button is placed at the panel's origin; any spreading out has to come from a
             // layout component on the panel.
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "钻入";
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "钻入";
             // The lambda captures only a literal, so each button keeps working after the panel is
             // rebuilt until Destroy removes it.
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // The string passed must match a branch in Mapmanager.tomap, or no map is loaded.
                 Mapmanager.Instance.tomap("黄泥洞");
             });
-            GameObject gameObject2 = Instantiate(iteminmap);
-            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject2.GetComponentInChildren<Text>().text = "查看";
-            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button2 = Instantiate(iteminmap);
+            button2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button2.transform.localPosition = new Vector3(0, 0, 0);
+            button2.GetComponentInChildren<Text>().text = "查看";
+            button2.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // Only five names have text in showdescrible; a name without a branch there prints
                 // nothing.
@@ -71,57 +69,57 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "噬金鼠洞")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "钻入";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "钻入";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.tomap("噬金鼠洞");
             });
-            GameObject gameObject2 = Instantiate(iteminmap);
-            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject2.GetComponentInChildren<Text>().text = "查看";
-            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button2 = Instantiate(iteminmap);
+            button2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button2.transform.localPosition = new Vector3(0, 0, 0);
+            button2.GetComponentInChildren<Text>().text = "查看";
+            button2.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.showdescrible("噬金鼠洞");
             });
         }
         else if (thisitemname == "青色藤蔓")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "抓住";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "抓住";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.tomap("青色藤蔓");
             });
-            GameObject gameObject2 = Instantiate(iteminmap);
-            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject2.GetComponentInChildren<Text>().text = "查看";
-            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button2 = Instantiate(iteminmap);
+            button2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button2.transform.localPosition = new Vector3(0, 0, 0);
+            button2.GetComponentInChildren<Text>().text = "查看";
+            button2.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.showdescrible("青色藤蔓");
             });
         }
         else if (thisitemname == "水旋涡")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "跳入";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "跳入";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.tomap("水旋涡");
             });
-            GameObject gameObject2 = Instantiate(iteminmap);
-            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject2.GetComponentInChildren<Text>().text = "查看";
-            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button2 = Instantiate(iteminmap);
+            button2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button2.transform.localPosition = new Vector3(0, 0, 0);
+            button2.GetComponentInChildren<Text>().text = "查看";
+            button2.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.showdescrible("水旋涡");
             });
@@ -129,11 +127,11 @@ public class MapitemUI : MonoBehaviour
         else if (thisitemname == "泥窝")
         {
             // Only an enter button here, since showdescrible has no text for this name.
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "跳进";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "跳进";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.tomap("泥窝");
             });
@@ -141,52 +139,52 @@ public class MapitemUI : MonoBehaviour
         else if (thisitemname == "骸骨堆")
         {
             // Only an enter button here, since showdescrible has no text for this name.
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "冲进";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "冲进";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.tomap("骸骨堆");
             });
         }
         else if (thisitemname == "牛宅内门")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "闯入";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "闯入";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.tomap("牛宅内门");
             });
-            GameObject gameObject2 = Instantiate(iteminmap);
-            gameObject2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject2.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject2.GetComponentInChildren<Text>().text = "查看";
-            gameObject2.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button2 = Instantiate(iteminmap);
+            button2.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button2.transform.localPosition = new Vector3(0, 0, 0);
+            button2.GetComponentInChildren<Text>().text = "查看";
+            button2.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Mapmanager.Instance.showdescrible("牛宅内门");
             });
         }
         else if (thisitemname == "草蒲团")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "升阶";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "升阶";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.shengji();
             });
         }
         else if (thisitemname=="露天矿坑")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "采矿";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "采矿";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.digore();
             });
@@ -194,11 +192,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname=="菜地")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "种植";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "种植";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Controlpanel.Instance.showandhidelingtian();
             });
@@ -206,11 +204,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "老旧的丹炉")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打开";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打开";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Controlpanel.Instance.showandhidedanglu();
             });
@@ -218,11 +216,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "破旧的熔炉")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打开";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打开";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Controlpanel.Instance.showandhideronglu();
             });
@@ -230,11 +228,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "箱子")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "搜寻";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "搜寻";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // Needs a GetfromChest component on this same scene object, otherwise GetComponent
                 // returns null and the click throws.
@@ -244,11 +242,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "破箱子")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打开";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打开";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Controlpanel.Instance.showandhidechest();
             });
@@ -256,11 +254,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "探险台")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "探险";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "探险";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.adeventrue();
             });
@@ -268,11 +266,11 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "柜台")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打工";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打工";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.work();
             });
@@ -280,66 +278,66 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname=="野外灵地")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "采药";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "采药";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.collectherb();
             });
         }
         else if (thisitemname == "兽群")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打猎";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打猎";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.hunt();
             });
         }
         else if (thisitemname == "钓鱼台")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "钓鱼";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "钓鱼";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.fish();
             });
         }
         else if (thisitemname == "合成台")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打开";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打开";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Controlpanel.Instance.showandhidehecheng();
             });
         }
         else if (thisitemname == "传送法阵")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "传送";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "传送";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Player.Instance.moveposition();
             });
         }
         else if (thisitemname == "钱袋")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打开";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打开";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // Needs a GetfromChest component on this same scene object, otherwise GetComponent
                 // returns null and the click throws.
@@ -348,57 +346,57 @@ public class MapitemUI : MonoBehaviour
         }
         else if (thisitemname == "长藤")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "滑动";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "滑动";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Dataformap.Instance.movetootherplace();
             });
         }
         else if (thisitemname == "妖树灵像")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "打破";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "打破";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // Passes the scene object, not the button, so the handler gets the clicked object.
-                Dataformap.Instance.setshuyaoboss(this.gameObject);
+                Dataformap.Instance.setshuyaoboss(gameObject);
             });
         }
         else if (thisitemname == "鼠洞")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "钻";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "钻";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Dataforshijingshu.Instance.movetootherplace();
             });
         }
         else if (thisitemname == "血水神柱")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "击碎";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "击碎";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // Passes the scene object, not the button, so the handler gets the clicked object.
-                Dataforxueshui.Instance.destroyzhuzi(this.gameObject);
+                Dataforxueshui.Instance.destroyzhuzi(gameObject);
             });
         }
         else if (thisitemname == "稻草堆")
         {
-            GameObject gameObject = Instantiate(iteminmap);
-            gameObject.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
-            gameObject.transform.localPosition = new Vector3(0, 0, 0);
-            gameObject.GetComponentInChildren<Text>().text = "休息";
-            gameObject.GetComponent<Button>().onClick.AddListener(delegate ()
+            GameObject button = Instantiate(iteminmap);
+            button.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
+            button.transform.localPosition = new Vector3(0, 0, 0);
+            button.GetComponentInChildren<Text>().text = "休息";
+            button.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 Operation.Instance.recover();
             });
