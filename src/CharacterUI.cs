@@ -210,11 +210,9 @@ public class CharacterUI : MonoBehaviour
         // clicked. The trade panel therefore shows whoever was touched last.
         if (characterget.Name == "赤脚大夫")
         {
-            // The two arrays are passed as given to Vendor.getitemarry. Their meaning is defined
-            // there.
-            int[] idadd1 = new int[5] { 1, 2, 119, 127, 128 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[5] { 1, 2, 119, 127, 128 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -242,9 +240,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "金大锤")
         {
-            int[] idadd1 = new int[5] { 120, 121, 122, 123, 124 };
-            int[] idadd2 = new int[4] { 1, 2, 3, 4 };
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[5] { 120, 121, 122, 123, 124 };
+            int[] materialids = new int[4] { 1, 2, 3, 4 };
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -337,9 +335,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "王大娘")
         {
-            int[] idadd1 = new int[8] { 17, 34, 37, 60, 61, 70, 79, 125 };
-            int[] idadd2 = new int[1] { 45 };
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[8] { 17, 34, 37, 60, 61, 70, 79, 125 };
+            int[] materialids = new int[1] { 45 };
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -353,9 +351,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "穷秀才")
         {
-            int[] idadd1 = new int[6] { 113, 114, 115, 116, 117, 118 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[6] { 113, 114, 115, 116, 117, 118 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -369,9 +367,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "李大力")
         {
-            int[] idadd1 = new int[0];
-            int[] idadd2 = new int[4] { 5, 6, 18, 20 };
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[0];
+            int[] materialids = new int[4] { 5, 6, 18, 20 };
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -385,9 +383,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "张猎户")
         {
-            int[] idadd1 = new int[6] { 17, 127, 128, 37, 134, 135 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[6] { 17, 127, 128, 37, 134, 135 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -401,9 +399,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "宝盒商人")
         {
-            int[] idadd1 = new int[5] { 11, 12, 13, 95, 97 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[5] { 11, 12, 13, 95, 97 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -417,9 +415,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "金二锤")
         {
-            int[] idadd1 = new int[4] { 136, 137, 138, 139 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[4] { 136, 137, 138, 139 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -433,9 +431,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "流浪武者")
         {
-            int[] idadd1 = new int[7] { 94, 93, 98, 99, 100, 101, 104 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[7] { 94, 93, 98, 99, 100, 101, 104 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -449,9 +447,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "老猎人")
         {
-            int[] idadd1 = new int[1] { 17 };
-            int[] idadd2 = new int[7] { 11, 12, 13, 17, 19, 24, 26 };
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[1] { 17 };
+            int[] materialids = new int[7] { 11, 12, 13, 17, 19, 24, 26 };
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -465,9 +463,9 @@ public class CharacterUI : MonoBehaviour
 
         if (characterget.Name == "王丹青")
         {
-            int[] idadd1 = new int[6] { 87, 88, 89, 90, 91, 92 };
-            int[] idadd2 = new int[0];
-            Vendor.Instance.getitemarry(idadd1, idadd2);
+            int[] itemids = new int[6] { 87, 88, 89, 90, 91, 92 };
+            int[] materialids = new int[0];
+            Vendor.Instance.getitemarry(itemids, materialids);
             GameObject thismonster = Instantiate(AIbutton);
             thismonster.transform.SetParent(GameObject.Find("场景物体操作模块").transform);
             thismonster.transform.localPosition = Vector3.zero;
@@ -682,11 +680,10 @@ public class CharacterUI : MonoBehaviour
                         // Range excludes the upper bound, so this is 1 to 5. A roll of 2 is a
                         // 1-in-5 chance to try a skill. Names with no skill fall back to a normal
                         // attack.
-                        int tempint = UnityEngine.Random.Range(1, 6);
-                        if (tempint == 2)
+                        int roll = UnityEngine.Random.Range(1, 6);
+                        if (roll == 2)
                         {
-                            if (skillbyname(characterget.Name)) { }
-                            else
+                            if (!skillbyname(characterget.Name))
                             {
                                 attack();
                             }
@@ -749,7 +746,7 @@ public class CharacterUI : MonoBehaviour
     /// </summary>
     bool skillbyname(string monstername)
     {
-        bool tempb = true;
+        bool hasskill = true;
 
         switch (monstername)
         {
@@ -850,11 +847,11 @@ public class CharacterUI : MonoBehaviour
                 Skillmanager.Instance.skillallformonster("天火劫", this);
                 break;
             default:
-                tempb = false;
+                hasskill = false;
                 break;
         }
 
-        return tempb;
+        return hasskill;
     }
 
     /// <summary>
@@ -873,9 +870,9 @@ public class CharacterUI : MonoBehaviour
     private void SetApropray()
     {
         //随机数生成控制属性强弱
-        int tempint = UnityEngine.Random.Range(1, 101);
+        int roll = UnityEngine.Random.Range(1, 101);
 
-        if (tempint > 98)
+        if (roll > 98)
         {
             Monsteradd = string.Format("<color=#FF4500>传奇{0}</color>", characterget.Name);
             NewApropary(5);
@@ -884,38 +881,38 @@ public class CharacterUI : MonoBehaviour
             chance = 60;
             harvestchance = 90;
         }
-        else if (tempint > 92)
+        else if (roll > 92)
         {
-            Monsteradd = string.Format("<color=#FF0000>王者{0}</color>", characterget.Name); ;
+            Monsteradd = string.Format("<color=#FF0000>王者{0}</color>", characterget.Name);
             NewApropary(4);
             chance = 40;
             harvestchance = 80;
         }
-        else if (tempint > 80)
+        else if (roll > 80)
         {
-            Monsteradd = string.Format("<color=#8B008B>超强{0}</color>", characterget.Name); ;
+            Monsteradd = string.Format("<color=#8B008B>超强{0}</color>", characterget.Name);
             NewApropary(3);
 
             chance = 30;
             harvestchance = 65;
         }
-        else if (tempint > 60)
+        else if (roll > 60)
         {
-            Monsteradd = string.Format("<color=#00FFFF>强大{0}</color>", characterget.Name); ;
+            Monsteradd = string.Format("<color=#00FFFF>强大{0}</color>", characterget.Name);
             NewApropary(2);
             chance = 10;
             harvestchance = 55;
         }
-        else if (tempint > 10)
+        else if (roll > 10)
         {
-            Monsteradd = string.Format("<color=#DCDCDC>普通{0}</color>", characterget.Name); ;
+            Monsteradd = string.Format("<color=#DCDCDC>普通{0}</color>", characterget.Name);
             NewApropary(1);
             chance = 0;
             harvestchance = 40;
         }
         else
         {
-            Monsteradd = string.Format("<color=#4F4F4F>弱小{0}</color>", characterget.Name); ;
+            Monsteradd = string.Format("<color=#4F4F4F>弱小{0}</color>", characterget.Name);
             NewApropary(0.5f);
             chance = -10;
             harvestchance = 25;
@@ -1022,18 +1019,18 @@ public class CharacterUI : MonoBehaviour
         return tempstring;
     }
     //设定变异的参数
-    void NewApropary(float a)
+    void NewApropary(float multiplier)
     {
-        uiqilistatic = (int)(uiqili * a);
-        uilingdongstatic = (int)(uilingdong * a);
-        uijingzhunstatic = (int)(uijingzhun * a);
-        uigedangstatic = (int)(uigedang * a);
-        uikuangbaostatic = (int)(uikuangbao * a);
-        uihutistatic = (int)(uihuti * a);
-        currenthp = (int)(uimaxhp * a);
-        currentmp = (int)(uimaxmp * a);
-        uimaxhp = (int)(uimaxhp * a);
-        uimaxmp = (int)(uimaxmp * a);
+        uiqilistatic = (int)(uiqili * multiplier);
+        uilingdongstatic = (int)(uilingdong * multiplier);
+        uijingzhunstatic = (int)(uijingzhun * multiplier);
+        uigedangstatic = (int)(uigedang * multiplier);
+        uikuangbaostatic = (int)(uikuangbao * multiplier);
+        uihutistatic = (int)(uihuti * multiplier);
+        currenthp = (int)(uimaxhp * multiplier);
+        currentmp = (int)(uimaxmp * multiplier);
+        uimaxhp = (int)(uimaxhp * multiplier);
+        uimaxmp = (int)(uimaxmp * multiplier);
     }
     //功法等技能，根据功法级别攻击几次
     public void forskillattack(int times)
@@ -1140,9 +1137,9 @@ public class CharacterUI : MonoBehaviour
     /// <summary>
     /// Called by name through SendMessage from elsewhere.
     /// </summary>
-    void beattack(int attack)
+    void beattack(int damage)
     {
-        currenthp -= attack;
+        currenthp -= damage;
     }
 
     /// <summary>
@@ -1154,9 +1151,9 @@ public class CharacterUI : MonoBehaviour
     {
         int randomint = UnityEngine.Random.Range(80, 140);
 
-        float tempfloat = randomint / 10;
+        float factor = randomint / 10;
 
-        if (shanbiget > (int)(jingzhun * tempfloat))
+        if (shanbiget > (int)(jingzhun * factor))
         {
             return true;
         }
@@ -1188,15 +1185,15 @@ public class CharacterUI : MonoBehaviour
     /// </summary>
     public float gedangxiaolv(int jingzhun, int gedang)
     {
-        float tempint = ((gedang * 1.0f) / (1.0f * (gedang + 3 * jingzhun)));
+        float ratio = ((gedang * 1.0f) / (1.0f * (gedang + 3 * jingzhun)));
 
         int randomint = UnityEngine.Random.Range(1, 11);
 
         float random = randomint * 1.0f / 100;
 
-        tempint += random;
+        ratio += random;
 
-        return tempint;
+        return ratio;
     }
 
     /// <summary>
@@ -1206,8 +1203,8 @@ public class CharacterUI : MonoBehaviour
     {
         int randomint = UnityEngine.Random.Range(85, 115);
 
-        float tempf = randomint * 1.0f / 100;
-        return (int)(qili * tempf);
+        float factor = randomint * 1.0f / 100;
+        return (int)(qili * factor);
     }
 
     public bool judgementisatsamemap(GameObject player, GameObject monster)
