@@ -60,21 +60,21 @@ public class DzForge : Inventory
 
     public Slot FindSameIdSlotinforge(Item item)
     {
-        foreach (Slot renwuSlot in hechenglist)
+        foreach (Slot slot in hechenglist)
         {
             // Returns a slot already holding this item ID that still has room, so an added item
             // stacks instead of taking a new slot.
-            if (renwuSlot.transform.childCount >= 1 && renwuSlot.GetItemId() == item.ID && !renwuSlot.IsFilled()) return renwuSlot;
+            if (slot.transform.childCount >= 1 && slot.GetItemId() == item.ID && !slot.IsFilled()) return slot;
         }
         return null;
     }
 
     public Slot FindEmptySlotinforge()
     {
-        foreach (Slot renwuSlot in hechenglist)
+        foreach (Slot slot in hechenglist)
         {
-            if (renwuSlot.transform.childCount == 0)
-                return renwuSlot;
+            if (slot.transform.childCount == 0)
+                return slot;
         }
         return null;
     }
@@ -83,40 +83,39 @@ public class DzForge : Inventory
         List<int> currentItemIdsInForge = new List<int>();
         // Collects one ID per occupied slot, ignoring stack size, so a stack of five counts the
         // same as one item for matching.
-        foreach (Slot renwuSlot in this.slotList) 
+        foreach (Slot slot in this.slotList) 
         {
-            if (renwuSlot.transform.childCount > 0)
+            if (slot.transform.childCount > 0)
             {
-                ItemUI iu = renwuSlot.transform.GetChild(0).GetComponent<ItemUI>(); 
+                ItemUI iu = slot.transform.GetChild(0).GetComponent<ItemUI>(); 
                 currentItemIdsInForge.Add(iu.Item.ID);
             }
         }
-        Formula formulaexit = null;
+        Formula matchedformula = null;
         // The first recipe that matches wins, so the order of entries in the recipe file decides
         // between overlapping recipes.
         foreach (Formula formula in formulaList)
         {
-            bool isExit = formula.Match(currentItemIdsInForge);
-            if (isExit)
+            if (formula.Match(currentItemIdsInForge))
             {
-                formulaexit = formula;
+                matchedformula = formula;
                 break;
             }
         }
-        if (formulaexit != null)
+        if (matchedformula != null)
         {
             //锻造成功  
-            getitem.StoreItem(InventoryManager.Instance.GetItemById(formulaexit.ResID));
+            getitem.StoreItem(InventoryManager.Instance.GetItemById(matchedformula.ResID));
             // 从每个槽中扣除相应的数量  
-            foreach (int itemId in formulaexit.NeedIdList)
+            foreach (int itemId in matchedformula.NeedIdList)
             {
                 // Takes one unit per required ID from the first slot holding that ID; an ID listed
                 // twice in a recipe is taken twice, possibly from the same stack.
-                foreach (Slot renwuSlot in hechenglist)
+                foreach (Slot slot in hechenglist)
                 {
-                    if (renwuSlot.transform.childCount > 0)
+                    if (slot.transform.childCount > 0)
                     {
-                        ItemUI iu = renwuSlot.transform.GetChild(0).GetComponent<ItemUI>();
+                        ItemUI iu = slot.transform.GetChild(0).GetComponent<ItemUI>();
                         if (iu.Item.ID == itemId && iu.Amount > 0)
                         {
                             iu.ReduceAmountfixed(1);

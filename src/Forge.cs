@@ -53,19 +53,19 @@ public class Forge : Inventory
 
     public Slot FindSameIdSlotinforge(Item item)
     {
-        foreach (Slot renwuSlot in hechenglist)
+        foreach (Slot slot in hechenglist)
         {
-            if (renwuSlot.transform.childCount >= 1 && renwuSlot.GetItemId() == item.ID && !renwuSlot.IsFilled()) return renwuSlot;
+            if (slot.transform.childCount >= 1 && slot.GetItemId() == item.ID && !slot.IsFilled()) return slot;
         }
         return null;
     }
 
     public Slot FindEmptySlotinforge()
     {
-        foreach (Slot renwuSlot in hechenglist)
+        foreach (Slot slot in hechenglist)
         {
-            if (renwuSlot.transform.childCount == 0)
-                return renwuSlot;
+            if (slot.transform.childCount == 0)
+                return slot;
         }
         return null;
     }
@@ -74,39 +74,38 @@ public class Forge : Inventory
         List<int> currentItemIdsInForge = new List<int>();
         // Only item IDs are gathered, not amounts, so recipes match on presence and not on
         // quantity.
-        foreach (Slot renwuSlot in this.slotList) 
+        foreach (Slot slot in this.slotList) 
         {
-            if (renwuSlot.transform.childCount > 0)
+            if (slot.transform.childCount > 0)
             {
-                ItemUI iu = renwuSlot.transform.GetChild(0).GetComponent<ItemUI>(); 
+                ItemUI iu = slot.transform.GetChild(0).GetComponent<ItemUI>(); 
                 currentItemIdsInForge.Add(iu.Item.ID);
             }
         }
-        Formula formulaexit = null;
+        Formula matchedformula = null;
         // Matching stops at the first recipe that fits, so the file order settles any overlap.
         foreach (Formula formula in formulaList)
         {
-            bool isExit = formula.Match(currentItemIdsInForge);
-            if (isExit)
+            if (formula.Match(currentItemIdsInForge))
             {
-                formulaexit = formula;
+                matchedformula = formula;
                 break;
             }
         }
-        if (formulaexit != null)
+        if (matchedformula != null)
         {
             //锻造成功  
-            getitem.StoreItem(InventoryManager.Instance.GetItemById(formulaexit.ResID));
+            getitem.StoreItem(InventoryManager.Instance.GetItemById(matchedformula.ResID));
             // 从每个槽中扣除相应的数量  
-            foreach (int itemId in formulaexit.NeedIdList)
+            foreach (int itemId in matchedformula.NeedIdList)
             {
                 // Takes one unit for each required ID; the break keeps it to a single slot per
                 // requirement.
-                foreach (Slot renwuSlot in hechenglist)
+                foreach (Slot slot in hechenglist)
                 {
-                    if (renwuSlot.transform.childCount > 0)
+                    if (slot.transform.childCount > 0)
                     {
-                        ItemUI iu = renwuSlot.transform.GetChild(0).GetComponent<ItemUI>();
+                        ItemUI iu = slot.transform.GetChild(0).GetComponent<ItemUI>();
                         if (iu.Item.ID == itemId && iu.Amount > 0)
                         {
                             iu.ReduceAmountfixed(1);

@@ -37,10 +37,10 @@ public class Plantpanel : Inventory
     /// </summary>
     public Slot FindEmptySlotinplant()
     {
-        foreach (Slot renwuSlot in plantslotlist)
+        foreach (Slot slot in plantslotlist)
         {
-            if (renwuSlot.transform.childCount == 0)
-                return renwuSlot;
+            if (slot.transform.childCount == 0)
+                return slot;
         }
         return null;
     }
