@@ -45,9 +45,8 @@ public class clickmanager : MonoBehaviour {
                 // Only an adjacent tile; fleeing (judgementistaopao()) lets the move through in any
                 // state.
                 if (distance < 1.1f && (Player.Instance.state == Player.zhuantaiputong.idle || Player.Instance.judgementistaopao())) {
-                    // cannotin returns true when entry is allowed; it may also print a refusal
-                    // line or consume a key before returning.
-                    if (cannotin(hit.collider.name)) {
+                    // canenter may also print a refusal line or consume a key before returning.
+                    if (canenter(hit.collider.name)) {
                         Player.Instance.Objectget = null;
                         // Objects parked under thingsparent go back to the tile they came from
                         // before the new tile's objects are pulled in; reversing this order would
@@ -180,28 +179,28 @@ public class clickmanager : MonoBehaviour {
     /// Collects the children first and reparents them afterwards, because changing the parent while
     /// iterating the transform would skip entries.
     /// </summary>
-    private void setchild(GameObject position) {
-        List<GameObject> a = new List<GameObject>();
-        foreach (Transform son in position.transform) {
-            a.Add(son.gameObject);
+    private void setchild(GameObject tile) {
+        List<GameObject> children = new List<GameObject>();
+        foreach (Transform son in tile.transform) {
+            children.Add(son.gameObject);
         }
-        foreach (GameObject bbb in a) {
-            bbb.transform.SetParent(thingsparent.transform);
+        foreach (GameObject child in children) {
+            child.transform.SetParent(thingsparent.transform);
         }
     }
 
     /// <summary>
     /// The child named 自己 stays under thingsparent; every other child goes back to the given tile.
     /// </summary>
-    private void setchild2(GameObject position) {
-        List<GameObject> a = new List<GameObject>();
+    private void setchild2(GameObject tile) {
+        List<GameObject> children = new List<GameObject>();
         foreach (Transform son in thingsparent.transform) {
             if (son.transform.name != "自己") {
-                a.Add(son.gameObject);
+                children.Add(son.gameObject);
             }
         }
-        foreach (GameObject bbb in a) {
-            bbb.transform.SetParent(position.transform);
+        foreach (GameObject child in children) {
+            child.transform.SetParent(tile.transform);
         }
     }
 
@@ -238,7 +237,7 @@ public class clickmanager : MonoBehaviour {
     /// <summary>
     /// Returns true when the player may enter. Unlisted names always pass, and 虚空裂隙 always blocks.
     /// </summary>
-    private bool cannotin(string mapname) {
+    private bool canenter(string mapname) {
         switch (mapname) {
             case ("隐蔽山沟"): {
                 if (MissionData.Instance.judgemission("iskillnigui")) {
@@ -348,11 +347,10 @@ public class clickmanager : MonoBehaviour {
     /// rules.
     /// </summary>
     public void simulationmove(Vector3 getposition) {
-        Vector3 firstposition = new Vector3();
         Debug.Log("localposition" + getposition);
-        firstposition = Camera.main.WorldToScreenPoint(getposition);
-        Debug.Log("screenposition" + firstposition);
-        Ray ray = Camera.main.ScreenPointToRay(firstposition);
+        Vector3 screenposition = Camera.main.WorldToScreenPoint(getposition);
+        Debug.Log("screenposition" + screenposition);
+        Ray ray = Camera.main.ScreenPointToRay(screenposition);
         RaycastHit hit;
         // The player stands in front of the tile it is on; the ray goes through it to the tile.
         player.GetComponent<Collider>().enabled = false;

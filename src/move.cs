@@ -79,7 +79,7 @@ public class move : MonoBehaviour
                         this.talkfunction("你想要去哪里呢？");
                     }
                     setchild(hit.collider.gameObject);
-                    maincotroller.gameObject.GetComponent<Scrollbar>().value = 0f;
+                    maincotroller.GetComponent<Scrollbar>().value = 0f;
                     textdescrption.GetComponent<Text>().text = InventoryManager.Instance.returndescription(hit.collider.name);
 
                 }
@@ -96,35 +96,35 @@ public class move : MonoBehaviour
         transform.position = Vector3.Lerp(transform.position, target3position, smoothvelocity * Time.deltaTime);
     }
 
-    private void setchild(GameObject position) {
-        List<GameObject> a = new List<GameObject>();
-        foreach (Transform son in position.transform) {
-            a.Add(son.gameObject);
+    private void setchild(GameObject tile) {
+        List<GameObject> children = new List<GameObject>();
+        foreach (Transform son in tile.transform) {
+            children.Add(son.gameObject);
         }
-        foreach (GameObject bbb in a) {
-            bbb.transform.SetParent(mapthingbg.transform);
+        foreach (GameObject child in children) {
+            child.transform.SetParent(mapthingbg.transform);
         }
     }
 
-    private void setchild2(GameObject position) {
-        List<GameObject> a = new List<GameObject>();
+    private void setchild2(GameObject tile) {
+        List<GameObject> children = new List<GameObject>();
         foreach (Transform son in mapthingbg.transform) {
             if (son.transform.name != "playerinstance") {
-                a.Add(son.gameObject);
+                children.Add(son.gameObject);
             }
         }
-        foreach (GameObject bbb in a) {
-            bbb.transform.SetParent(position.transform);
+        foreach (GameObject child in children) {
+            child.transform.SetParent(tile.transform);
         }
     }
 
     private string randomjinrufunction() {
-        // The upper bound of an integer Range is excluded, so a is 1, 2 or 3.
-        int a = UnityEngine.Random.Range(1, 4);
-        if (a == 1) {
+        // The upper bound of an integer Range is excluded, so roll is 1, 2 or 3.
+        int roll = UnityEngine.Random.Range(1, 4);
+        if (roll == 1) {
             return "你信步走入了";
         }
-        else if (a == 2) {
+        else if (roll == 2) {
             return "你小心的来到";
         }
         else {
@@ -133,9 +133,7 @@ public class move : MonoBehaviour
     }
 
     private string judgename(string name) {
-        string ifword = InventoryManager.Instance.returndescription(name);
-
-        return ifword;
+        return InventoryManager.Instance.returndescription(name);
     }
 
     public void talkfunction(string content) {
