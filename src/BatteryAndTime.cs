@@ -70,8 +70,7 @@ public class BatteryAndTime : MonoBehaviour
         {
             //在安卓手机上能够获得手机电量的关键函数
             string sBat = File.ReadAllText("/sys/class/power_supply/battery/capacity");
-            int nBat = int.Parse(sBat);
-            return nBat;
+            return int.Parse(sBat);
         }
         catch (Exception e)
         {

@@ -159,15 +159,14 @@ public class CharacterPanel : Inventory
                 Skill skillset = slot.transform.GetChild(0).GetComponent<SkilitemUI>().Item;
                 if (skillset!=null)
                 {
-                    Skill Skillset = skillset as Skill;
-                    QiliSum += Skillset.Jingli;
-                    LingdongSum += Skillset.Lingdong;
-                    JingzhunSum += Skillset.Jingzhun;
-                    HutiSum += Skillset.Huti;
-                    GedangSum += Skillset.Gedang;
-                    KuangbaoSum += Skillset.Kuangbao;
-                    basichp += Skillset.Hp;
-                    basicmp += Skillset.Mp;
+                    QiliSum += skillset.Jingli;
+                    LingdongSum += skillset.Lingdong;
+                    JingzhunSum += skillset.Jingzhun;
+                    HutiSum += skillset.Huti;
+                    GedangSum += skillset.Gedang;
+                    KuangbaoSum += skillset.Kuangbao;
+                    basichp += skillset.Hp;
+                    basicmp += skillset.Mp;
                 }
             }
         }

@@ -22,8 +22,7 @@ public class InventoryManager : MonoBehaviour {
 
     public Item finditembyid(int id)
     {
-        Item temp = Instance.GetItemById(id);
-        return temp;
+        return Instance.GetItemById(id);
     }
 
     public GameObject[] currentmaps;
@@ -330,7 +329,7 @@ public class InventoryManager : MonoBehaviour {
             int maxhp = (int)item["maxhp"].n;
             int maxmp = (int)item["maxmp"].n;
 
-            float attackSpeed = (float)item["attackspeed"].n;
+            float attackSpeed = item["attackspeed"].n;
             int canattacked = (int)item["canattacked"].n;
             int thejinjie = (int)item["thejinjie"].n;
             int dengji = (int)item["dengji"].n;
@@ -874,7 +873,7 @@ public class InventoryManager : MonoBehaviour {
     {
         // The tip is parented to tipposition and centred on it. The prefab must carry a Tip
         // component.
-        GameObject go = Instantiate(Tippanel) as GameObject;
+        GameObject go = Instantiate(Tippanel);
         go.transform.SetParent(tipposition.transform);
         go.transform.localPosition = Vector3.zero;
         go.GetComponent<Tip>().gettalk(content, color);
@@ -885,7 +884,7 @@ public class InventoryManager : MonoBehaviour {
     /// </summary>
     public void tiptalk(string content)
     {
-        GameObject go = Instantiate(Tippanel) as GameObject;
+        GameObject go = Instantiate(Tippanel);
         go.transform.SetParent(tipposition.transform);
         go.transform.localPosition = Vector3.zero;
         go.GetComponent<Tip>().gettalk(content,"white");
@@ -899,7 +898,7 @@ public class InventoryManager : MonoBehaviour {
 
         // The clone is renamed to the prefab's name without the "(Clone)" suffix, so name-based
         // lookups such as GetaiByname can match it.
-        GameObject go = Instantiate(monsterget) as GameObject;
+        GameObject go = Instantiate(monsterget);
         go.transform.SetParent(map.transform);
         go.transform.localPosition = Vector3.zero;
         go.name = monsterget.name;

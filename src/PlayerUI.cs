@@ -22,8 +22,8 @@ public class PlayerUI : MonoBehaviour
         
         // Fills are current divided by maximum. Example: 50 of 200 HP gives 0.25. A zero maximum
         // gives infinity or NaN.
-        hpslider.GetComponent<Slider>().value = (float)Player.Instance.currenthp / (float)CharacterPanel.Instance.TernalHp;
-        mpslider.GetComponent<Slider>().value = (float)Player.Instance.currentneiyuan / (float)CharacterPanel.Instance.TernalMp;
+        hpslider.value = (float)Player.Instance.currenthp / (float)CharacterPanel.Instance.TernalHp;
+        mpslider.value = (float)Player.Instance.currentneiyuan / (float)CharacterPanel.Instance.TernalMp;
 
         Playerinformation.text = $"{Player.Instance.Playername}<{CharacterPanel.Instance.translationjingjie(Player.Instance.myjingjie)}>\n战力:<color=red>{CharacterPanel.Instance.TernalZhanLi}</color>\n气血:\t\t\t\t<color=white>{Player.Instance.currenthp}/{CharacterPanel.Instance.TernalHp}</color>\n内元:\t\t\t\t<color=white>{Player.Instance.currentneiyuan}/{CharacterPanel.Instance.TernalMp}</color>";
     }

@@ -146,8 +146,8 @@ public class Skillmanager : MonoBehaviour {
                     clickmanager.Instance.talkfunction("天地灵气聚集而来，化成六拳，尽数打出。", "green");
                     // Gives 50 to 149 percent of TernalJingli. Integer division truncates, so
                     // Jingli 100 with a roll of 75 deals 75.
-                    int i2 = UnityEngine.Random.Range(50, 150);
-                    atk = (CharacterPanel.Instance.TernalJingli * i2) / 100;
+                    int percent = UnityEngine.Random.Range(50, 150);
+                    atk = (CharacterPanel.Instance.TernalJingli * percent) / 100;
                     talkget = "灵拳轰击对方，";
                     player.forskillspecalattack(6, atk,talkget);
                 }
@@ -299,8 +299,8 @@ public class Skillmanager : MonoBehaviour {
                 if (judgempenoughformonster(200, monster))
                 {
                     clickmanager.Instance.talkfunction("天地灵气聚集而来，化成六拳，尽数打来。", "green");
-                    int i2 = UnityEngine.Random.Range(50, 150);
-                    atk = (monster.uiqili * i2) / 100;
+                    int percent = UnityEngine.Random.Range(50, 150);
+                    atk = (monster.uiqili * percent) / 100;
                     talkget = "灵拳轰击对方，";
                     monster.forskillspecalattack(6, atk, talkget);
                 }
@@ -374,11 +374,12 @@ public class Skillmanager : MonoBehaviour {
     {
         // Range(0, shanbiget) gives a random share of shanbiget. That share is taken as a percent
         // of jingzhun + shanbiget and compared with a second 0 to 99 roll. For example, with
-        // jingzhun 50 and shanbiget 50 and a draw of 25, a is 25, so the dodge lands on a roll
-        // below 25. Both at 0 divides 0 by 0, which gives NaN, and the cast makes a undefined.
-        int a =(int)( ((float)UnityEngine.Random.Range(0 * shanbiget, shanbiget) / (jingzhun+shanbiget))*100);
+        // jingzhun 50 and shanbiget 50 and a draw of 25, shanbichance is 25, so the dodge lands on a
+        // roll below 25. Both at 0 divides 0 by 0, which gives NaN, and the cast makes shanbichance
+        // undefined.
+        int shanbichance =(int)( ((float)UnityEngine.Random.Range(0, shanbiget) / (jingzhun+shanbiget))*100);
         int randomnumber = UnityEngine.Random.Range(0, 100);
-        if (randomnumber<a)
+        if (randomnumber<shanbichance)
         {
             return true;
         }
@@ -391,7 +392,7 @@ public class Skillmanager : MonoBehaviour {
     //如果敌人已经死亡，在经过一段时间之后重新刷新敌人
    public void reproducemonster(string name,  Transform map)
     {
-        GameObject go = GameObject.Instantiate(monsterprefab) as GameObject;
+        GameObject go = GameObject.Instantiate(monsterprefab);
         go.transform.SetParent(map);
         go.transform.localPosition = Vector3.zero;
         go.name = name;
@@ -433,13 +434,13 @@ public class Skillmanager : MonoBehaviour {
     {
         // Status timing and effects are handled by Scriptsforidle on the new instance. The prefab
         // must carry that component.
-        GameObject go = GameObject.Instantiate(idleobject) as GameObject;
+        GameObject go = GameObject.Instantiate(idleobject);
         go.GetComponent<Scriptsforidle>().getinfor(cd, idlename);
     }
     //怪物自身状态添加函数
     public void addileformonster(int cd,string idlename,CharacterUI monster)
     {
-        GameObject go = GameObject.Instantiate(idleobject) as GameObject;
+        GameObject go = GameObject.Instantiate(idleobject);
         go.GetComponent<Scriptsforidle>().getinformonster(cd, idlename,monster);
     }
 }

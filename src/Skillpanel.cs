@@ -183,19 +183,17 @@ public class Skillpanel : Inventory
         //优先选择物体类型相符合的绝技槽存储设备。
         foreach (SKillSlot slot in skillequimentlist)
         {
-            // The cast cannot fail, because the array is already typed SKillSlot.
-            SKillSlot SlotForItem = slot as SKillSlot;
-            if (SlotForItem.IsRightItem(item))
+            if (slot.IsRightItem(item))
             {
-                if (SlotForItem.transform.childCount > 0)
+                if (slot.transform.childCount > 0)
                 {
-                    SkilitemUI itemUI = SlotForItem.transform.GetChild(0).GetComponent<SkilitemUI>();
+                    SkilitemUI itemUI = slot.transform.GetChild(0).GetComponent<SkilitemUI>();
                     itm = itemUI.Item;
                     itemUI.SetItem(item);
                 }
                 else
                 {
-                    SlotForItem.Storeskillitem(item);
+                    slot.Storeskillitem(item);
                 }
 
                 // Stops after the first matching slot, so at most one skill is displaced.
@@ -262,10 +260,10 @@ public class Skillpanel : Inventory
         string filePath = string.Empty;
         filePath = Application.persistentDataPath + "/SkillData.Json";
 
-        FileInfo t = new FileInfo(filePath);
+        FileInfo fileInfo = new FileInfo(filePath);
         // CreateText overwrites any earlier file. WriteLine adds a trailing newline after the last
         // "-".
-        StreamWriter sw = t.CreateText();
+        StreamWriter sw = fileInfo.CreateText();
         sw.WriteLine(sb);
         //关闭流
         sw.Close();
@@ -298,10 +296,8 @@ public class Skillpanel : Inventory
             //若读取到的信息不为空，则继续解析；否则表明格子为空
             if (itemStr != "x")
             {
-                string Skilljson = itemStr;
-                Item skill = new Item();
                  // Entries are always read back as Skill, whatever subtype was saved.
-                 skill = JsonConvert.DeserializeObject<Skill>(Skilljson);
+                Item skill = JsonConvert.DeserializeObject<Skill>(itemStr);
                 ((SKillSlot)slotList[i]).Storeskillitem(skill);
             }
         }
