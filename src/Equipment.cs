@@ -119,7 +119,7 @@ public class Equipment : Item
 		// for the grade.
 		string thebuwei=string.Empty;
 		string thepingji=string.Empty;
-		string theexception = string.Empty;
+		string thespecial = string.Empty;
 		
 		switch(EquipType)
 		{
@@ -184,13 +184,13 @@ public class Equipment : Item
 		// Only the value 1 marks an item as unique; any other value shows nothing.
 		if(Isspecial == 1)
 		{
-			theexception = "独一无二";
+			thespecial = "独一无二";
 		}
 		
 		string content = string.Format("{0}\n"+"品级:"
 		                               +"{3}\n"+"类型:{1}\n" +
 		                               "{2}\n{4}", basecontent,thebuwei,
-		                               returnshuxing(),thepingji,theexception
+		                               returnshuxing(),thepingji,thespecial
 		                               );
 		
 		return content;

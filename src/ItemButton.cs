@@ -14,7 +14,7 @@ public class ItemButton : MonoBehaviour
     public GameObject buttonforskill;
 
     SkilitemUI getskill;
-    GameObject tooltipprefab;
+    GameObject tooltipobj;
 
     Player player;
 
@@ -29,7 +29,7 @@ public class ItemButton : MonoBehaviour
     {
         // Re-found every frame because the tooltip is spawned and destroyed at runtime; each
         // action destroys whatever instance exists at the time of the click.
-        tooltipprefab = GameObject.Find("提示信息块(Clone)");
+        tooltipobj = GameObject.Find("提示信息块(Clone)");
     }
 
 
@@ -68,7 +68,7 @@ public class ItemButton : MonoBehaviour
         // The UI object is destroyed after the message, and getitem.Item was already handed to the
         // vendor, so the sale does not depend on this object surviving.
         Destroy(getitem.gameObject);
-        Destroy(tooltipprefab);
+        Destroy(tooltipobj);
     }
 
 
@@ -91,7 +91,7 @@ public class ItemButton : MonoBehaviour
     {
         CharacterPanel.Instance.PutOff(getitem.Item);
         Destroy(getitem.gameObject);
-        Destroy(tooltipprefab);
+        Destroy(tooltipobj);
     }
 
 
@@ -108,13 +108,13 @@ public class ItemButton : MonoBehaviour
         {
             CharacterPanel.Instance.PutOn(getitem.Item);
             Destroy(getitem.gameObject);
-            Destroy(tooltipprefab);
+            Destroy(tooltipobj);
         }
         else if (getitem.Item is linggen)
         {
             linggenpanel.Instance.PutOn(getitem.Item);
             Destroy(getitem.gameObject);
-            Destroy(tooltipprefab);
+            Destroy(tooltipobj);
         }
 
     }
@@ -140,7 +140,7 @@ public class ItemButton : MonoBehaviour
             string name = getskill.Item.ZhaoshiName;
             anniu.GetComponent<Button>().onClick.AddListener(() => { Skillmanager.Instance.skillallforplayer(name); });
             Destroy(getskill.gameObject);
-            Destroy(tooltipprefab);
+            Destroy(tooltipobj);
             // These calls still read getskill.Item after Destroy, which works because Unity defers
             // destruction to the end of the frame.
             Skillpanel.Instance.setskillbuttonforxinfa(getskill.Item);
@@ -170,7 +170,7 @@ public class ItemButton : MonoBehaviour
                 }
             }
             Destroy(getskill.gameObject);
-            Destroy(tooltipprefab);
+            Destroy(tooltipobj);
             Skillpanel.Instance.recyclexinfa(getskill.Item);
         }
     }
@@ -184,7 +184,7 @@ public class ItemButton : MonoBehaviour
         // Reading getitem.Item after Destroy still works because destruction is deferred to the
         // end of the frame.
         clickmanager.Instance.talkfunction("你丢弃了" + getitem.Item.Name + ".", "green");
-        Destroy(tooltipprefab);
+        Destroy(tooltipobj);
     }
 
 
@@ -197,7 +197,7 @@ public class ItemButton : MonoBehaviour
     {
 
         Destroy(getskill.gameObject);
-        Destroy(tooltipprefab);
+        Destroy(tooltipobj);
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ public class ItemButton : MonoBehaviour
                 // slot with the same id is assumed to hold its ItemUI as child 0.
                 slot.gameObject.transform.GetChild(0).GetComponent<ItemUI>().AddAmountTo(getitem.Amount);
                 Destroy(getitem.gameObject);
-                Destroy(tooltipprefab);
+                Destroy(tooltipobj);
             }
             else
             {
@@ -282,7 +282,7 @@ public class ItemButton : MonoBehaviour
                     getitem.gameObject.transform.SetParent(emptyslot.gameObject.transform);
                     getitem.gameObject.transform.localScale = Vector3.one;
                     getitem.gameObject.transform.localPosition = Vector3.zero;
-                    Destroy(tooltipprefab);
+                    Destroy(tooltipobj);
                 }
                 else
                 {
@@ -306,7 +306,7 @@ public class ItemButton : MonoBehaviour
             if (slot != null)
             {
                 slot.gameObject.transform.GetChild(0).GetComponent<ItemUI>().AddAmountTo(getitem.Amount);
-                Destroy(tooltipprefab);
+                Destroy(tooltipobj);
                 Destroy(getitem.gameObject);
             }
             else
@@ -317,7 +317,7 @@ public class ItemButton : MonoBehaviour
                     getitem.gameObject.transform.SetParent(emptyslot.gameObject.transform);
                     getitem.gameObject.transform.localScale = Vector3.one;
                     getitem.gameObject.transform.localPosition = Vector3.zero;
-                    Destroy(tooltipprefab);
+                    Destroy(tooltipobj);
                 }
                 else
                 {
@@ -347,7 +347,7 @@ public class ItemButton : MonoBehaviour
             if (slot != null)
             {
                 slot.gameObject.transform.GetChild(0).GetComponent<ItemUI>().AddAmountTo(getitem.Amount);
-                Destroy(tooltipprefab);
+                Destroy(tooltipobj);
                 Destroy(getitem.gameObject);
             }
             else
@@ -358,7 +358,7 @@ public class ItemButton : MonoBehaviour
                     getitem.gameObject.transform.SetParent(emptyslot.gameObject.transform);
                     getitem.gameObject.transform.localScale = Vector3.one;
                     getitem.gameObject.transform.localPosition = Vector3.zero;
-                    Destroy(tooltipprefab);
+                    Destroy(tooltipobj);
                 }
                 else
                 {
@@ -387,7 +387,7 @@ public class ItemButton : MonoBehaviour
             if (slot != null)
             {
                 slot.gameObject.transform.GetChild(0).GetComponent<ItemUI>().AddAmountTo(getitem.Amount);
-                Destroy(tooltipprefab);
+                Destroy(tooltipobj);
                 Destroy(getitem.gameObject);
             }
             else
@@ -398,7 +398,7 @@ public class ItemButton : MonoBehaviour
                     getitem.gameObject.transform.SetParent(emptyslot.gameObject.transform);
                     getitem.gameObject.transform.localScale = Vector3.one;
                     getitem.gameObject.transform.localPosition = Vector3.zero;
-                    Destroy(tooltipprefab);
+                    Destroy(tooltipobj);
                 }
                 else
                 {
@@ -429,7 +429,7 @@ public class ItemButton : MonoBehaviour
                     getitem.gameObject.transform.localScale = Vector3.one;
                     getitem.gameObject.transform.localPosition = Vector3.zero;
                     getitem.Setitemplant();
-                    Destroy(tooltipprefab);
+                    Destroy(tooltipobj);
                 }
                 else if (getitem.Amount > 1)
                 {
@@ -460,7 +460,7 @@ public class ItemButton : MonoBehaviour
             if (slot != null)
             {
                 slot.gameObject.transform.GetChild(0).GetComponent<ItemUI>().AddAmountTo(getitem.Amount);
-                Destroy(tooltipprefab);
+                Destroy(tooltipobj);
                 Destroy(getitem.gameObject);
             }
             else
@@ -471,7 +471,7 @@ public class ItemButton : MonoBehaviour
                     getitem.gameObject.transform.SetParent(emptyslot.gameObject.transform);
                     getitem.gameObject.transform.localScale = Vector3.one;
                     getitem.gameObject.transform.localPosition = Vector3.zero;
-                    Destroy(tooltipprefab);
+                    Destroy(tooltipobj);
                 }
                 else
                 {

@@ -55,7 +55,7 @@ public class Itemmanager : MonoBehaviour
     public void returnitemeffect(ItemUI item)
     {
         string content = string.Empty;
-        int hearilenumber = 0;
+        int recoveramount = 0;
         // IDs 98 to 118 inclusive are skill books. They also fall through both switches below
         // without matching, and the book itself is not consumed here.
         if (item.Item.ID >= 98 && item.Item.ID <= 118)
@@ -159,13 +159,13 @@ public class Itemmanager : MonoBehaviour
                 break;
             case 127:
                 // Gives 35 to 49, since the upper bound is exclusive.
-                hearilenumber = Random.Range(35, 50);
-                Award.Instance.recoverlife(hearilenumber);
+                recoveramount = Random.Range(35, 50);
+                Award.Instance.recoverlife(recoveramount);
                 useherb(item);
                 break;
             case 128:
-                hearilenumber = Random.Range(35, 50);
-                Award.Instance.recoverzhenqi(hearilenumber);
+                recoveramount = Random.Range(35, 50);
+                Award.Instance.recoverzhenqi(recoveramount);
                 useherb(item);
                 break;
         }
@@ -173,13 +173,13 @@ public class Itemmanager : MonoBehaviour
         {
             case 1:
                 // Gives 150 to 250 inclusive, because the bound is 251.
-                hearilenumber = Random.Range(150, 251);
-                Award.Instance.recoverlife(hearilenumber);
+                recoveramount = Random.Range(150, 251);
+                Award.Instance.recoverlife(recoveramount);
                 useherb(item);
                 break;
             case 2:
-                hearilenumber = Random.Range(150, 251);
-                Award.Instance.recoverzhenqi(hearilenumber);
+                recoveramount = Random.Range(150, 251);
+                Award.Instance.recoverzhenqi(recoveramount);
                 useherb(item);
                 break;
             case 32:
@@ -211,15 +211,15 @@ public class Itemmanager : MonoBehaviour
     /// <summary>
     /// 添加快捷键
     /// </summary>
-    /// <param name="getskill"></param>
-    public void setkuaijie(ItemUI getskill, int CD)
+    /// <param name="item"></param>
+    public void setkuaijie(ItemUI item, int CD)
     {
         bool isset = false;
         // Every child must have a Text component in its children, or this throws a
         // NullReferenceException.
         foreach (Transform child in GameObject.Find("技能模块").transform)
         {
-            if (child.GetComponentInChildren<Text>().text == getskill.Item.Name)
+            if (child.GetComponentInChildren<Text>().text == item.Item.Name)
             {
                 isset = true;
             }
@@ -231,24 +231,24 @@ public class Itemmanager : MonoBehaviour
             // The local position is reset after reparenting so the button sits at the module's
             // origin, not wherever it was instantiated.
             thekuaijie.transform.localPosition = Vector3.zero;
-            thekuaijie.GetComponentInChildren<Text>().text = getskill.Item.Name;
+            thekuaijie.GetComponentInChildren<Text>().text = item.Item.Name;
             thekuaijie.GetComponent<SkillCD>().setcdtime(CD);
             //绑定按钮槽
             thekuaijie.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 // The listener captures this ItemUI, so each click runs the full effect and
                 // consumes one unit, just as a manual use does.
-                Instance.returnitemeffect(getskill);
+                Instance.returnitemeffect(item);
             });
-            InventoryManager.Instance.tiptalk("你把" + getskill.Item.Name + "设置为快捷。");
+            InventoryManager.Instance.tiptalk("你把" + item.Item.Name + "设置为快捷。");
         }
         else
         {
             foreach (Transform child in GameObject.Find("技能模块").transform)
             {
-                if (child.GetComponentInChildren<Text>().text == getskill.Item.Name)
+                if (child.GetComponentInChildren<Text>().text == item.Item.Name)
                 {
-                    InventoryManager.Instance.tiptalk("你取消了" + getskill.Item.Name + "的快捷。");
+                    InventoryManager.Instance.tiptalk("你取消了" + item.Item.Name + "的快捷。");
                     Destroy(child.gameObject);
                 }
             }

@@ -9,7 +9,7 @@ public class LingenSlot : Slot
    
     public linggen.linggenleixing linggentype;
     public GameObject txbutton;
-    GameObject tooltippposition1;
+    GameObject tooltipppositioninlinggen;
   
 
     /// <summary>
@@ -18,7 +18,7 @@ public class LingenSlot : Slot
     void Start()
     {
         //找到tooltip加载的位置
-        tooltippposition1 = GameObject.Find("tooltippositionlinggen");
+        tooltipppositioninlinggen = GameObject.Find("tooltippositionlinggen");
     }
   
     /// <summary>
@@ -31,11 +31,11 @@ public class LingenSlot : Slot
         if (transform.childCount > 0)
         {
             //如果tooltip父位置已经生成了
-            if (tooltippposition1.transform.childCount > 0)
+            if (tooltipppositioninlinggen.transform.childCount > 0)
             {
 
                 //删除上一个生成物体
-                Destroy(tooltippposition1.transform.GetChild(0).gameObject);
+                Destroy(tooltipppositioninlinggen.transform.GetChild(0).gameObject);
 
             }
             //设置全局goitem，这样在装备在槽位后c变为正确数值
@@ -44,7 +44,7 @@ public class LingenSlot : Slot
             //生成tooltip预制东西直接
             tooltipobj = Instantiate(tooltipprefab);
             //放到指定子物体下面
-            tooltipobj.transform.SetParent(tooltippposition1.transform);
+            tooltipobj.transform.SetParent(tooltipppositioninlinggen.transform);
            
             //设置位置
             tooltipobj.transform.localPosition = Vector3.zero;

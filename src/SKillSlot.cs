@@ -8,13 +8,13 @@ public class SKillSlot : Slot
     public Skill.SkillType Skillslottype;
     public GameObject skillprefab;
     public GameObject txbutton;
-    GameObject tooltippposition1;
+    GameObject tooltipppositioninskill;
 
     // Start is called before the first frame update
     void Start()
     {
         //找到tooltip加载的位置
-        tooltippposition1 = GameObject.Find("tooltippositionskill");
+        tooltipppositioninskill = GameObject.Find("tooltippositionskill");
     }
     /// <summary>
     /// Fills the slot only when it is empty, so a second skill is silently ignored. The -308 offset
@@ -38,11 +38,11 @@ public class SKillSlot : Slot
         if (transform.childCount > 0)
         {
             //如果tooltip父位置已经生成了
-            if (tooltippposition1.transform.childCount > 0)
+            if (tooltipppositioninskill.transform.childCount > 0)
             {
 
                 //删除上一个生成物体
-                Destroy(tooltippposition1.transform.GetChild(0).gameObject);
+                Destroy(tooltipppositioninskill.transform.GetChild(0).gameObject);
 
             }
             //设置全局goitem，这样在装备在槽位后c变为正确数值
@@ -51,7 +51,7 @@ public class SKillSlot : Slot
             //生成tooltip预制东西直接
             tooltipobj = Instantiate(tooltipprefab);
             //放到指定子物体下面
-            tooltipobj.transform.SetParent(tooltippposition1.transform);
+            tooltipobj.transform.SetParent(tooltipppositioninskill.transform);
             //设置位置
             tooltipobj.transform.localPosition = Vector3.zero;
             //获取物品物体对应的道具数据
@@ -92,15 +92,15 @@ public class SKillSlot : Slot
             {
              
 
-                GameObject ywbuttoninstance = Instantiate(txbutton);
+                GameObject sgbuttoninstance = Instantiate(txbutton);
 
-                ywbuttoninstance.transform.SetParent(tooltipobj.transform.GetChild(1).transform);
+                sgbuttoninstance.transform.SetParent(tooltipobj.transform.GetChild(1).transform);
 
-                ywbuttoninstance.GetComponent<ItemButton>().getskillfuncton(this.transform.GetChild(0).GetComponent<SkilitemUI>());
-                ywbuttoninstance.GetComponentInChildren<Text>().text = "收功";
-                ywbuttoninstance.GetComponent<Button>().onClick.AddListener(delegate ()
+                sgbuttoninstance.GetComponent<ItemButton>().getskillfuncton(this.transform.GetChild(0).GetComponent<SkilitemUI>());
+                sgbuttoninstance.GetComponentInChildren<Text>().text = "收功";
+                sgbuttoninstance.GetComponent<Button>().onClick.AddListener(delegate ()
                 {
-                    ywbuttoninstance.GetComponent<ItemButton>().sgfunction();
+                    sgbuttoninstance.GetComponent<ItemButton>().sgfunction();
 
                 });
 

@@ -124,12 +124,12 @@ public class SkilitemUI : MonoBehaviour
     /// <summary>
     /// 设置物品类型名称
     /// </summary>
-    /// <param name="getskill"></param>
+    /// <param name="skill"></param>
     /// <returns></returns>
-    private string returntype(Item getskill)
+    private string returntype(Skill skill)
     {
         string name =string.Empty;
-        switch (((Skill)getskill).Theskilltype)
+        switch (skill.Theskilltype)
         {
           
             case Skill.SkillType.Quanjiao:
@@ -177,7 +177,7 @@ public class SkilitemUI : MonoBehaviour
         string textColor = string.Empty;
         // Added after the name only when the current layer equals the maximum, meaning the skill
         // is fully trained.
-        string dan = "(圆满)";
+        string yuanman = "(圆满)";
 
         switch (Quality)
         {
@@ -212,7 +212,7 @@ public class SkilitemUI : MonoBehaviour
         {
             string toolTipText =
                  string.Format("<color={0}><size=40>{1}{2}</size></color>",
-                 textColor, Item.Name, dan);
+                 textColor, Item.Name, yuanman);
             return toolTipText;
         }
         else

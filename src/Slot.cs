@@ -120,7 +120,7 @@ public class Slot : MonoBehaviour, IPointerDownHandler {
                     kjbuttoninstance.GetComponentInChildren<Text>().text = "快捷";
                     kjbuttoninstance.GetComponent<Button>().onClick.AddListener(delegate {
                         // 10 is passed through unchanged to setkuaijie as its second argument.
-                        Itemmanager.Instance.setkuaijie(this.transform.GetChild(0).GetComponent<ItemUI>(), (10));
+                        Itemmanager.Instance.setkuaijie(this.transform.GetChild(0).GetComponent<ItemUI>(), 10);
                     });
                 }
                 else if (this.transform.GetChild(0).GetComponent<ItemUI>().Item.Type == Item.ItemType.Book) {

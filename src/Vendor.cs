@@ -78,15 +78,15 @@ public class Vendor : Inventory
     /// </summary>
     private void itemtoshop(int[] arryforitem,int[] arryformaterial)
     {
-        foreach (int  a in arryforitem)
+        foreach (int  itemid in arryforitem)
         {
             Slot emptyslot = FindEmptySlot();
-            emptyslot.StoreItem(InventoryManager.Instance.GetItemById(a));
+            emptyslot.StoreItem(InventoryManager.Instance.GetItemById(itemid));
         }
-        foreach (int b in arryformaterial)
+        foreach (int materialid in arryformaterial)
         {
             Slot emptyslot = FindEmptySlot();
-            emptyslot.StoreItem(InventoryManager.Instance.GetMaterialById(b));
+            emptyslot.StoreItem(InventoryManager.Instance.GetMaterialById(materialid));
         }
     }
 
@@ -170,8 +170,8 @@ public class Vendor : Inventory
         string filePath = string.Empty;
         filePath = Application.persistentDataPath + "/VendorData.Json";
 
-        FileInfo t = new FileInfo(filePath);
-        StreamWriter sw = t.CreateText();
+        FileInfo fileInfo = new FileInfo(filePath);
+        StreamWriter sw = fileInfo.CreateText();
         sw.WriteLine(sb);
         //关闭流
         sw.Close();
@@ -206,11 +206,11 @@ public class Vendor : Inventory
             {
                 //分割物品的不同参数
                 string[] itemStrs = itemStr.Split(new char[] { '*' }, 3);
-                int itemNumber = int.Parse(itemStrs[0]);//物体的类型
+                int itemType = int.Parse(itemStrs[0]);//物体的类型
                 int amount = int.Parse(itemStrs[1]);//物体数量
                 string itemJson = itemStrs[2];
                 Item item = new Item();
-                switch (itemNumber)
+                switch (itemType)
                 {
                     case 1:
                         item = JsonConvert.DeserializeObject<Consumable>(itemJson);

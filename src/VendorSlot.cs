@@ -12,27 +12,27 @@ public class VendorSlot : Slot {
     /// <summary>
     /// Tooltips go to the deal anchor, which is also where old tooltips are cleared from.
     /// </summary>
-    private GameObject tooltippposition4;
+    private GameObject tooltipppositionindeal;
     /// <summary>
     /// This public Start hides the base class's private Start, so the base tooltippposition field
     /// is never assigned on this component.
     /// </summary>
     public void Start() {
         
-        tooltippposition4 = GameObject.Find("tooltippositiondeal");
+        tooltipppositionindeal = GameObject.Find("tooltippositiondeal");
     }
     public override void OnPointerDown(PointerEventData eventData)
     {
         if (this.transform.childCount > 0)
         {
             //点击生成提示框
-            if (tooltippposition4.transform.childCount > 0)
+            if (tooltipppositionindeal.transform.childCount > 0)
             {
-                Destroy(tooltippposition4.transform.GetChild(0).gameObject);
+                Destroy(tooltipppositionindeal.transform.GetChild(0).gameObject);
             }
             Player.Instance.Itemget = this.transform.GetChild(0).gameObject;
             tooltipobj = Instantiate(tooltipprefab);
-            tooltipobj.transform.SetParent(tooltippposition4.transform);
+            tooltipobj.transform.SetParent(tooltipppositionindeal.transform);
             tooltipobj.transform.localPosition = Vector3.zero;
             string text = this.transform.GetChild(0).GetComponent<ItemUI>().Item.GetToolTipText();
             Debug.Log(text);
@@ -41,12 +41,12 @@ public class VendorSlot : Slot {
             // "Buy" appears only for slots under "AllvenderSlot"; other parents show the tooltip
             // with no actions.
             if (this.transform.parent.name == "AllvenderSlot") {
-                GameObject mcbuttoninstance = Instantiate(gmbutton);
-                mcbuttoninstance.transform.SetParent(tooltipobj.transform.GetChild(1).transform);
-                mcbuttoninstance.GetComponent<ItemButton>().getfunction(this.transform.GetChild(0).GetComponent<ItemUI>());
-                mcbuttoninstance.GetComponentInChildren<Text>().text = "购买";
-                mcbuttoninstance.GetComponent<Button>().onClick.AddListener(delegate {
-                    mcbuttoninstance.GetComponent<ItemButton>().gmfunction();
+                GameObject gmbuttoninstance = Instantiate(gmbutton);
+                gmbuttoninstance.transform.SetParent(tooltipobj.transform.GetChild(1).transform);
+                gmbuttoninstance.GetComponent<ItemButton>().getfunction(this.transform.GetChild(0).GetComponent<ItemUI>());
+                gmbuttoninstance.GetComponentInChildren<Text>().text = "购买";
+                gmbuttoninstance.GetComponent<Button>().onClick.AddListener(delegate {
+                    gmbuttoninstance.GetComponent<ItemButton>().gmfunction();
                 });
             }
         }

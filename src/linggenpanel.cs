@@ -197,8 +197,8 @@ public class linggenpanel : Inventory//灵根类
         string filePath = string.Empty;
         filePath = Application.persistentDataPath + "/LinggenData.Json";
 
-        FileInfo t = new FileInfo(filePath);
-        StreamWriter sw = t.CreateText();
+        FileInfo fileInfo = new FileInfo(filePath);
+        StreamWriter sw = fileInfo.CreateText();
         sw.WriteLine(sb);
         //关闭流
         sw.Close();
@@ -233,11 +233,11 @@ public class linggenpanel : Inventory//灵根类
             {
                 //分割物品的不同参数
                 string[] itemStrs = itemStr.Split(new char[] { '*' }, 3);
-                int itemNumber = int.Parse(itemStrs[0]);//物体的类型
+                int itemType = int.Parse(itemStrs[0]);//物体的类型
                 int amount = int.Parse(itemStrs[1]);//物体数量
                 string itemJson = itemStrs[2];
                 Item item = new Item();
-                switch (itemNumber)
+                switch (itemType)
                 {
                     case 1:
                         item = JsonConvert.DeserializeObject<Consumable>(itemJson);
