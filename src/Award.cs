@@ -24,21 +24,21 @@ public class Award : MonoBehaviour
 	{
 		// Random.Range with ints excludes the upper bound, so the base roll is 1 to 29.
 		int number = UnityEngine.Random.Range(1,30);
-		float chance = 0;
+		float multiplier = 0;
 		// The multiplier is 4 for 70, 3 for 60, 2 for 40, 1.5 for 30, 1 for 20 and 0.5 for 10. Any
 		// other value leaves it 0, so only the 1 to 29 base roll is granted.
 		switch(havechance)
 		{
-		case 70:chance=4;break;
-		case 60:chance=3;break;
-		case 40:chance=2;break;
-		case 30:chance=1.5f;break;
-		case 20:chance=1;break;
-		case 10:chance=0.5f;break;
+		case 70:multiplier=4;break;
+		case 60:multiplier=3;break;
+		case 40:multiplier=2;break;
+		case 30:multiplier=1.5f;break;
+		case 20:multiplier=1;break;
+		case 10:multiplier=0.5f;break;
 		}
 		// Example: level 5, havechance 40 and savvy 3 give 5*2*3 = 30 plus the roll. The (int)
 		// cast truncates fractions from the 0.5 and 1.5 multipliers.
-		int allget = (int)(number+level*chance*savvy);
+		int allget = (int)(number+level*multiplier*savvy);
 		Player.Instance.lingyuan+=allget;
 		clickmanager.Instance.talkfunction(string.Format("体内的灵气提升了<color=yellow>{0}</color>！", allget),"green");
 		
@@ -47,21 +47,21 @@ public class Award : MonoBehaviour
 	public void awardexp(int level,int havechance,int kongfu)
 	{
 		int number = UnityEngine.Random.Range(1,30);
-		float chance = 0;
+		float multiplier = 0;
 		switch(havechance)
 		{
-		case 70:chance=4;break;
-		case 60:chance=3;break;
-		case 40:chance=2;break;
-		case 30:chance=1.5f;break;
-		case 20:chance=1;break;
-		case 10:chance=0.5f;break;
+		case 70:multiplier=4;break;
+		case 60:multiplier=3;break;
+		case 40:multiplier=2;break;
+		case 30:multiplier=1.5f;break;
+		case 20:multiplier=1;break;
+		case 10:multiplier=0.5f;break;
 		}
 		// Unlike mana and money, an unlisted havechance falls back to 0.8 here, so experience
 		// always scales with level.
-		if(chance==0)
-			chance=0.8f;
-		int allget = (int)(number+level*chance*kongfu);
+		if(multiplier==0)
+			multiplier=0.8f;
+		int allget = (int)(number+level*multiplier*kongfu);
 		Player.Instance.shizhanglilian+=allget;
 		clickmanager.Instance.talkfunction(string.Format("你得到了<color=yellow>{0}</color>的实战历练。", allget),"green");
 		
@@ -71,8 +71,7 @@ public class Award : MonoBehaviour
 	{
 		// Luck is the caller's chance plus the player's basicmingwu.
 		int lucky = chance+Player.Instance.basicmingwu;
-		Item chang = RandomEquipment.Instance.getEquipment(dengji,lucky);
-		return chang;
+		return RandomEquipment.Instance.getEquipment(dengji,lucky);
 	}
 	//箱子发奖
 
@@ -112,17 +111,17 @@ public class Award : MonoBehaviour
 		Knapsack.Instance.StoreItem(id);
 
 	}
-	public void getiteminitemsforchest(int a,int b,int c)
+	public void getiteminitemsforchest(int commonid,int uncommonid,int rareid)
 	{
-		// The roll is 1 to 100. 86 to 100 stores c (15%), 61 to 85 stores b (25%) and 1 to 60
-		// stores a (60%).
+		// The roll is 1 to 100. 86 to 100 stores rareid (15%), 61 to 85 stores uncommonid (25%)
+		// and 1 to 60 stores commonid (60%).
 		int number = UnityEngine.Random.Range(1,101);
 		if(number>85)
-			Knapsack.Instance.StoreItem(c);
+			Knapsack.Instance.StoreItem(rareid);
 		else if(number>60)
-			Knapsack.Instance.StoreItem(b);
+			Knapsack.Instance.StoreItem(uncommonid);
 		else
-			Knapsack.Instance.StoreItem(a);
+			Knapsack.Instance.StoreItem(commonid);
 	}
 	public void getmaterialseed(int[] materialarray)
 	{
@@ -151,18 +150,18 @@ public class Award : MonoBehaviour
 	{
 		// An unlisted havechance gives a multiplier of 0, so only the 1 to 29 roll is paid.
 		int number = UnityEngine.Random.Range(1,30);
-		float chance = 0;
+		float multiplier = 0;
 		switch(havechance)
 		{
-		case 70:chance=4;break;
-		case 60:chance=3;break;
-		case 40:chance=2;break;
-		case 30:chance=1.5f;break;
-		case 20:chance=1;break;
-		case 10:chance=0.5f;break;
+		case 70:multiplier=4;break;
+		case 60:multiplier=3;break;
+		case 40:multiplier=2;break;
+		case 30:multiplier=1.5f;break;
+		case 20:multiplier=1;break;
+		case 10:multiplier=0.5f;break;
 		}
 		
-		int allget = (int)(number+level*chance*lucky);
+		int allget = (int)(number+level*multiplier*lucky);
 		player.CoinAmount +=allget ;
 		clickmanager.Instance.talkfunction(string.Format("你得到了<color=yellow>{0}</color>的金钱",allget),"green");
 	}
@@ -522,9 +521,9 @@ public class Award : MonoBehaviour
 			// all other rolls give a refusal.
 			if(random==3)
 			{
-				int random2 = UnityEngine.Random.Range(1,4);
-				player.CoinAmount+=random2;
-				clickmanager.Instance.talkfunction("婆婆：阿福啊——婆婆这里还有"+random2+"个铜板的零钱,你去给自己买点好吃的","yellow");
+				int coins = UnityEngine.Random.Range(1,4);
+				player.CoinAmount+=coins;
+				clickmanager.Instance.talkfunction("婆婆：阿福啊——婆婆这里还有"+coins+"个铜板的零钱,你去给自己买点好吃的","yellow");
 			}
 			else if(random>=15)
 			{

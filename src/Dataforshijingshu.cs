@@ -22,11 +22,11 @@ public class Dataforshijingshu : MonoBehaviour
         if (geiqiantime != 0) {
             Player.Instance.CoinAmount -= 1;
             clickmanager.Instance.talkfunction("你往雕像上砸了一块钱。", "green");
-            // a is 1 to 5 and b is 5 to 9, since the upper bounds are excluded.
-            int a = UnityEngine.Random.Range(1, 6);
-            int b = Random.Range(5, 10);
+            // shuxing is 1 to 5 and number is 5 to 9, since the upper bounds are excluded.
+            int shuxing = UnityEngine.Random.Range(1, 6);
+            int number = Random.Range(5, 10);
             clickmanager.Instance.talkfunction("大风起兮嘿嘿一笑。", "yellow");
-            Award.Instance.awardshuxing(a, b);
+            Award.Instance.awardshuxing(shuxing, number);
             geiqiantime -= 1;
         } else {
             clickmanager.Instance.talkfunction("这个雕像已经不能起作用了。", "red");
@@ -35,7 +35,7 @@ public class Dataforshijingshu : MonoBehaviour
 
     public void movetootherplace() {
         // The index stays below maplist.Length; an empty array causes an out-of-range error.
-        int a = Random.Range(0, maplist.Length);
-        clickmanager.Instance.movetoaplace(maplist[a]);
+        int mapindex = Random.Range(0, maplist.Length);
+        clickmanager.Instance.movetoaplace(maplist[mapindex]);
     }
 }

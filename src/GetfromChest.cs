@@ -47,8 +47,8 @@ public class GetfromChest : MonoBehaviour
         {
             // The int overload excludes the upper bound, giving 1 to 5, so each candidate drops
             // with a 1 in 5 chance.
-            int temp = Random.Range(1, 6);
-            if (temp == 1 && index < getitemarry.Length)
+            int roll = Random.Range(1, 6);
+            if (roll == 1 && index < getitemarry.Length)
             {
                 getitemarry[index] = itemarry[i];
                 index++;
@@ -60,7 +60,7 @@ public class GetfromChest : MonoBehaviour
     {
         if (!haveopen)
         {
-            int flag = 0;
+            int emptycount = 0;
             foreach (int item in getitemarry)
             {
                 if(item!=-1)
@@ -72,11 +72,11 @@ public class GetfromChest : MonoBehaviour
                 }
                 else
                 {
-                    flag++;
+                    emptycount++;
                 }
             }
             // All five entries still -1 means nothing dropped.
-            if(flag==5)
+            if(emptycount==getitemarry.Length)
             {
                 clickmanager.Instance.talkfunction("这个箱子空空如也，啥也没有。", "green");
                 
@@ -98,12 +98,12 @@ public class GetfromChest : MonoBehaviour
         {
             // Scales money by 87 to 142 percent, then adds 1 to 8; for example 100 times 120 / 100
             // + 3 gives 123.
-            int temp = Random.Range(87, 143);
+            int percent = Random.Range(87, 143);
             // This overwrites the money field itself, so the amount shown is the one the player is
             // given.
-            money = money * temp / 100;
-            int temp2 = Random.Range(1, 9);
-            money = money + temp2;
+            money = money * percent / 100;
+            int bonus = Random.Range(1, 9);
+            money = money + bonus;
             Player.Instance.CoinAmount += money;
             clickmanager.Instance.talkfunction("你得到了" + money + "的碎灵石。", "yellow");
             // Opening for coins also marks the chest as opened, so getitem will refuse afterwards.

@@ -81,8 +81,8 @@ public class Monstershiti : MonoBehaviour {
         // 99, so 54 of the 99 rolls drop an item.
         harvestchance += 40;
         //设置随机物品利益
-        int zhekouchance = Random.Range(1, 100);
-        if (harvestchance > zhekouchance)
+        int droproll = Random.Range(1, 100);
+        if (harvestchance > droproll)
         {
             //掉落物品的方法是在装备和材料中随机找物品，可以避免相同的问题
             int ran = Random.Range(1, 4);

@@ -334,9 +334,9 @@ public class Operation : MonoBehaviour {
 		// n is 1..99, so a material drops with odds of 1 in 99. The spirit gain below applies
 		// every round whether or not something drops.
 		int n=UnityEngine.Random.Range(1,100);
-		int[] ints=new int[]{5,6,18,20,21};
+		int[] oreids=new int[]{5,6,18,20,21};
 		if (n == 10) {
-			Award.Instance.getmaterial (ints);
+			Award.Instance.getmaterial (oreids);
 		} else {
 			clickmanager.Instance.talkfunction("原来只是一块花岗岩，你扔开它，继续挖。", "yellow");
 		}
@@ -425,12 +425,12 @@ public class Operation : MonoBehaviour {
 	/// 采药奖励方法
 	/// </summary>
 	public void getherb(){
-		// Same 1 in 99 odds as mining. The seed pool is the ids in ints.
+		// Same 1 in 99 odds as mining. The seed pool is the ids in seedids.
 		int n=UnityEngine.Random.Range(1,100);
 
-		int[] ints=new int[]{1,2,3,4,5,6,7,8};
+		int[] seedids=new int[]{1,2,3,4,5,6,7,8};
 		if (n == 10) {
-			Award.Instance.getmaterialseed (ints);
+			Award.Instance.getmaterialseed (seedids);
 		} else {
 			clickmanager.Instance.talkfunction("你一拍脑袋，这不就是一株狗尾巴草吗，白忙活一场。", "yellow");
 		}
@@ -748,12 +748,12 @@ public class Operation : MonoBehaviour {
 	/// <summary>
 	/// 修炼技能
 	/// </summary>
-	/// <param name="itemuiget">Itemuiget.</param>
-	public void xiulian(SkilitemUI itemuiget){
+	/// <param name="skillitemuiget">Skillitemuiget.</param>
+	public void xiulian(SkilitemUI skillitemuiget){
 		if (Player.Instance.state == Player.zhuantaiputong.idle) {
 			clickmanager.Instance.talkfunction ("你开始修炼功法了。", "green");
 			Player.Instance.state = Player.zhuantaiputong.xiulian;
-			skillitemui=itemuiget;
+			skillitemui=skillitemuiget;
 		} else if (Player.Instance.state == Player.zhuantaiputong.xiulian) {
 			clickmanager.Instance.talkfunction("你停止修炼功法了。", "green");
 			Player.Instance.state = Player.zhuantaiputong.idle;

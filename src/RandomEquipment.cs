@@ -75,20 +75,17 @@ public class RandomEquipment : MonoBehaviour
         {
             // Random.Range with ints excludes the upper bound, so the roll is 0 to 9. At dengji 3
             // a base of 1 becomes 1 to 28.
-            int temporary = UnityEngine.Random.Range(0, 10);
-            shuxin += temporary*dengji;
+            int roll = UnityEngine.Random.Range(0, 10);
+            shuxin += roll*dengji;
         }
         return shuxin;
     }
     //赋予购买价格
     private int randombuyprice()
     {
-        int tempory = 1;
         // Weighted sum of the final stats. Kuangbao counts ten times, and Jingli and Lingdong
         // count twice. For example, all six stats at 5 give 10+10+5+5+50+5 = 85.
-        tempory = 2 * Jingli + 2 * Lingdong + Huti + Gedang+10*Kuangbao+Jingzhun;
-       
-        return tempory;
+        return 2 * Jingli + 2 * Lingdong + Huti + Gedang+10*Kuangbao+Jingzhun;
     }
     //随机装备的主要函数
     public Item getEquipment(int dengji,int chance)
@@ -125,7 +122,7 @@ public class RandomEquipment : MonoBehaviour
         Description = "这是一件装备。";
         ID = 0;
 
-        Equipment tempory = new Equipment(ID, Name, Type, Quality, Description, capacity, BuyPrice, 
+        Equipment equipment = new Equipment(ID, Name, Type, Quality, Description, capacity, BuyPrice, 
         SellPrice, Jingli, Lingdong,Jingzhun,Huti,Gedang,Kuangbao,
         EquipType,EquipPJ,isspecial);
 
@@ -133,7 +130,7 @@ public class RandomEquipment : MonoBehaviour
         // Otherwise the next item would grow from this one's values.
         resetnumber();
 
-        return tempory;
+        return equipment;
     }
     //数值归一
     private void resetnumber()
@@ -201,18 +198,18 @@ public class RandomEquipment : MonoBehaviour
     }
 
     //基本数值变动函数
-    private void NewApropary(float a)
+    private void NewApropary(float multiplier)
     {
         // The cast truncates, so the 0.6 scale turns a stat of 1 into 0.
-        Jingli =(int) (Jingli * a);
-        Lingdong = (int)(Lingdong * a);
-        Jingzhun=(int)(Jingzhun*a);
-        Gedang = (int)(Gedang * a);
+        Jingli =(int) (Jingli * multiplier);
+        Lingdong = (int)(Lingdong * multiplier);
+        Jingzhun=(int)(Jingzhun*multiplier);
+        Gedang = (int)(Gedang * multiplier);
 
-        Kuangbao = (int)(Kuangbao * a);
+        Kuangbao = (int)(Kuangbao * multiplier);
       
 
-        Huti = (int)(Huti * a);
+        Huti = (int)(Huti * multiplier);
     }
     //掌控装备品级的函数
     public void RandomQuality(int chance)
@@ -313,7 +310,7 @@ public class RandomEquipment : MonoBehaviour
     //赋予装备品阶的函数
     public void RandomPingzhi()
     {
-        // The roll is 1 to 100. The odds are 60% FANGQI, 30% FAQI, 10% BAOQI, 12% XIANQI, 6% LINQI
+        // The roll is 1 to 100. The odds are 40% FANGQI, 30% FAQI, 10% BAOQI, 12% XIANQI, 6% LINQI
         // and 2% SHENQI.
         int number=UnityEngine.Random.Range(1, 101);
         if (number>98)

@@ -9,15 +9,15 @@ public class buttoncontoller : MonoBehaviour {
 	public void getitem()
 	{
 		int knapskllength = UnityEngine.Random.Range(11,15);
-		int Skilllength = UnityEngine.Random.Range(1,20);
-		int itemss = UnityEngine.Random.Range(1,126);
+		int skillid = UnityEngine.Random.Range(1,20);
+		int itemid = UnityEngine.Random.Range(1,126);
 		int shitinum = 10;
 		PlayerPrefs.DeleteAll();
 
 		//store the skill into the panel
-		Skillpanel.Instance.StoreSkill(Skilllength);
+		Skillpanel.Instance.StoreSkill(skillid);
 		//store the items into the knapsack
-		Knapsack.Instance.StoreItem(itemss);
+		Knapsack.Instance.StoreItem(itemid);
 		
 	}
 }
